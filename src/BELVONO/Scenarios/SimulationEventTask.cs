@@ -1,0 +1,25 @@
+using UniRx;
+using UnityEngine;
+using BELVONO.Scenarios;
+using BELVONO.Scenarios.Events;
+
+namespace BELVONO.Scenarios
+{
+    public class SimulationEventTask : Task
+    {
+        [SerializeField] private SimulationEvent simulationEvent;
+        [SerializeField] private SimulationEvent.State requiredState = SimulationEvent.State.Completed;
+
+        public override void StartProcess()
+        {
+            base.StartProcess();
+
+            // Completes when the event reports requiredState; all other states are filtered out.
+            simulationEvent.StateChangedStream.Where(
+                state => state == requiredState
+            ).Subscribe(
+                _ => FullfillProgress()
+            );
+        }
+    }
+}

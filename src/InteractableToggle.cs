@@ -1,0 +1,17 @@
+using BELVONO.Interaction;
+using UnityEngine;
+
+/// <summary>
+/// Toggles target's active state on each hover press, adding an Interactable if there is none.
+/// </summary>
+public class InteractableToggle : MonoBehaviour
+{
+    [SerializeField]
+    GameObject target;
+
+    private void Start()
+    {
+        Interactable interactable = GetComponent<Interactable>() ?? gameObject.AddComponent<Interactable>();
+        interactable.onHoverPressDown += (hovering) => target.SetActive(!target.activeSelf);
+    }
+}
