@@ -28,6 +28,7 @@ public class DisabilityHintsManager : Singleton<DisabilityHintsManager>
         {
             if(hint.displayEvent == DisabilityHintEvent.OnMenuItemSelect && hint.menuItemSelected == item.template && DisabilitySelected((int) hint.disabilities) == true)
             {
+                Toast.DisplayMessage(hint.message);
                 if(hint.displayOnce == true)
                 {
                     hints.Remove(hint);

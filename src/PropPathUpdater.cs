@@ -59,6 +59,14 @@ public class PropPathUpdater : Singleton<PropPathUpdater>
                     // attempts index into the same list.
                     nearestDoors = Props.GetNearestSpawnedPropBySpecialType(SpecialPropType.Door, centerPos, Disability.All).ToList();
                 }
+                if(nearestDoors.Count == 0)
+                {
+                    // With no door at all, the desk cannot be reached.
+                    Singleton<DisabilityProblems>.instance.SetEvent(currentProp, DisabilityProblemEvent.PathToDeskNotFound);
+                    nextProp = true;
+                    nextPath = false;
+                    return;
+                }
                 Prop door = nearestDoors[currentNearestDoor].Value;
                 
                 // The target is one template width (dimensions.x) behind the door along its local
@@ -67,7 +75,7 @@ public class PropPathUpdater : Singleton<PropPathUpdater>
                 Vector3 doorPosition = door.transform.position - offset;
                 FloorVisualizer.instance.SchedulehAsyncDisplayPath(centerPos, doorPosition, 0.5f);
 
-                nextProp = false;
+                nextPath = false;
             }
         }
         

@@ -77,6 +77,7 @@ namespace BELVONO.Input
 
         public override void ProvideInput()
         {
+            receiver.RightHand.UpdateButtons();
             
             // A click on UI is not taken as a request to lock the cursor.
             if (Input.GetMouseButtonUp(0) && !EventSystem.current.IsPointerOverGameObject() && joysticks == null)

@@ -59,6 +59,7 @@ namespace BELVONO.Input
 
         public override void ProvideInput()
         {
+            receiver.RightHand.UpdateButtons();
             if (Input.GetMouseButtonUp(0) && !EventSystem.current.IsPointerOverGameObject() && joysticks == null)
             {
                 // Return.

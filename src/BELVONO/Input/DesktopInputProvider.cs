@@ -34,6 +34,7 @@ namespace BELVONO.Input
 
         public override void ProvideInput()
         {
+            receiver.RightHand.UpdateButtons();
             // Cast ray from cam, move the hands. 
             if (Input.GetMouseButton(1))
             {

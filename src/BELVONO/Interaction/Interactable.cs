@@ -218,6 +218,7 @@ public class Interactable : MonoBehaviour
 				PressedNodes.Add(new PressedNode(hand, Time.time));
 
 				onHoverPressDown?.Invoke(hand);
+				hoverPressDownSubject.OnNext(hand);
 			}
 			else if (hand && hand.primaryButton)
 			{
@@ -226,6 +227,7 @@ public class Interactable : MonoBehaviour
 			else if (hand && hand.primaryButtonUp)
 			{
 				onHoverPressUp?.Invoke(hand);
+				hoverPressUpSubject.OnNext(hand);
 			}
 		}
 
@@ -243,6 +245,7 @@ public class Interactable : MonoBehaviour
 				if ((Time.time - PressedNodes[i].PressTime) <= clickTimeThreshold)
 				{
 					onHoverClick?.Invoke(hand);
+					hoverClickSubject.OnNext(hand);
 				}
 
 				PressedNodes.RemoveAt(i);
@@ -268,25 +271,29 @@ public class Interactable : MonoBehaviour
 		{
 			HoveringNodes.Add(node);
 			onHoverStart?.Invoke(node);
+			hoverStartSubject.OnNext(node);
 		}
 		else if (!nodeHovering && wasHoveringBefore)
 		{
 			HoveringNodes.Remove(node);
 			onHoverEnd?.Invoke(node);
+			hoverEndSubject.OnNext(node);
 
 			Hand hand = node.gameObject.GetComponent<Hand>();
 
 			// When a hand leaves, press-up is also raised so listeners do not see a press that
 			// never ends.
-			if (hand && onHoverPressUp != null)
+			if (hand)
 			{
-				onHoverPressUp(hand);
+				onHoverPressUp?.Invoke(hand);
+				hoverPressUpSubject.OnNext(hand);
 			}
 		}
 
 		if (nodeHovering)
 		{
 			onHover?.Invoke(node);
+			hoverStaySubject.OnNext(node);
 		}
 	}
 

@@ -39,10 +39,10 @@ namespace BELVONO.Interaction
 			interactable.onHoverPressDown += Grab;
 
 			anchor = new GameObject("Translatable Anchor").transform;
-			transform.SetParent(transform.parent);
-			transform.localPosition = Vector3.zero;
-			transform.localScale = Vector3.zero;
-			transform.localRotation = Quaternion.identity;
+			anchor.SetParent(transform.parent);
+			anchor.localPosition = Vector3.zero;
+			anchor.localScale = Vector3.zero;
+			anchor.localRotation = Quaternion.identity;
 		}
 
 		private void Grab(InputDevice node)

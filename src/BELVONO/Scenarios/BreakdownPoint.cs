@@ -18,7 +18,7 @@ namespace BELVONO.Scenarios {
         [SerializeField]
         private string name;
 
-        public string Uuid => uuid;
+        public string Uuid => string.IsNullOrEmpty(uuid) ? uuid = Guid.NewGuid().ToString() : uuid;
         public string Name => name;
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace BELVONO.Scenarios.Events
         protected override void SetupBehaviour()
         {
             // Zip pairs the n-th firing of every trigger, so each trigger must fire at least once.
-            TriggerStream = triggers.Select(trigger => trigger.TriggerStream).Zip().AsSingleUnitObservable();
+            TriggerStream = triggers.Select(trigger => trigger.TriggerStream).Zip().Take(1).AsSingleUnitObservable();
         }
     }
 

@@ -1,0 +1,24 @@
+// The simulation event interfaces and the kinds of trigger behaviour.
+using System.Collections.Generic;
+using UniRx;
+
+namespace BELVONO.Scenarios.Events
+{
+    public interface ISimulationEvent
+    {
+        SimulationEvent.StartBehaviour Behaviour { get; }
+        void StartEvent();
+    }
+
+    public interface IEventTriggerBehaviour
+    {
+        IObservable<Unit> TriggerStream { get; }
+        void FeedTriggers(List<EventTrigger> triggers);
+    }
+
+    public enum EventTriggerBehaviourType
+    {
+        AnyTrigger,
+        AllTriggers
+    }
+}

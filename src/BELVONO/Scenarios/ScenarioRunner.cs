@@ -1,0 +1,57 @@
+// Runs a scenario: initialises the breakdowns, sets up the tasks and runs them one after another.
+using System.Collections.Generic;
+using System.Linq;
+using UniRx;
+using UnityEngine;
+
+namespace BELVONO.Scenarios
+{
+    /// <summary>
+    /// Applies the scene's breakdowns, then runs the tasks in order, keeping each task's raport.
+    /// </summary>
+    [RequireComponent(typeof(BreakdownManager))]
+    public class ScenarioRunner : MonoBehaviour
+    {
+        public List<Task> tasks = new List<Task>();
+
+        private List<TaskRaport> raports = new List<TaskRaport>();
+        private int next;
+
+        public Task CurrentTask { get; private set; }
+        public IReadOnlyList<TaskRaport> Raports => raports;
+
+        private void Start()
+        {
+            GetComponent<BreakdownManager>().Initialize(FindObjectsOfType<BreakdownPoint>().Cast<IBreakdownPoint>().ToList());
+            foreach (Task task in tasks)
+            {
+                task.SetupProcess();
+                task.CompletedStream.Subscribe(raport =>
+                {
+                    raports.Add(raport);
+                    Debug.Log("Task completed: " + task.name + (raport.CompletedCorrectly ? "" : " (incorrectly)"));
+                });
+            }
+            StartNext();
+        }
+
+        private void Update()
+        {
+            if (CurrentTask == null)
+                return;
+            if (!CurrentTask.IsCompleted)
+                CurrentTask.UpdateProcess();
+            if (CurrentTask.IsCompleted)
+                StartNext();
+        }
+
+        private void StartNext()
+        {
+            CurrentTask = next < tasks.Count ? tasks[next++] : null;
+            if (CurrentTask != null)
+                CurrentTask.StartProcess();
+            else
+                Debug.Log("Scenario finished: " + raports.Count(raport => raport.CompletedCorrectly) + "/" + raports.Count + " tasks completed correctly");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Highlight of the older props editor: an outline shown while the component is enabled.
+using UnityEngine;
+
+public class QuickOutline : MonoBehaviour
+{
+    public Color outlineColor = Color.white;
+}

@@ -1,0 +1,230 @@
+// Stand-in for DOTween's tweens: values driven from a start to an end value over time on the frame loop (Host.Ticked).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+
+    public enum LoopType { Restart, Yoyo, Incremental }
+
+    public abstract class Tween
+    {
+        public object target;
+        public object id;
+        public float timeScale = 1f;
+        public bool isIndependentUpdate;
+        public TweenCallback onPlay, onPause, onRewind, onUpdate, onComplete, onKill;
+
+        internal float duration, delay, elapsedDelay, elapsed;
+        internal int loops = 1;
+        internal LoopType loopType;
+        internal Ease easeType = DOTween.defaultEaseType;
+        internal bool autoKill = DOTween.defaultAutoKill, active = true, isPlaying = true, isBackwards, isComplete, startupDone;
+
+        protected Tween(float duration)
+        {
+            this.duration = Math.Max(0f, duration);
+            TweenManager.tweens.Add(this);
+        }
+
+        protected abstract void Startup();
+        protected abstract void Apply(float easedTime);
+
+        float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
+
+        internal void Tick(float dt)
+        {
+            if (!active || !isPlaying)
+                return;
+            if (target is UnityEngine.Object o && o == null)
+            {
+                Kill(false);
+                return;
+            }
+            dt *= timeScale;
+            if (!isBackwards && elapsedDelay < delay)
+            {
+                elapsedDelay += dt;
+                if (elapsedDelay < delay)
+                    return;
+                dt = elapsedDelay - delay;
+            }
+            elapsed = Math.Clamp(elapsed + (isBackwards ? -dt : dt), 0f, FullDuration);
+            Render();
+            onUpdate?.Invoke();
+            if (!isBackwards && elapsed >= FullDuration)
+                Finish();
+            else if (isBackwards && elapsed <= 0f)
+            {
+                isPlaying = false;
+                onRewind?.Invoke();
+            }
+        }
+
+        void Render()
+        {
+            if (!startupDone)
+            {
+                startupDone = true;
+                Startup();
+            }
+            int loop = duration > 0 ? (int)(elapsed / duration) : 0;
+            float t = duration > 0 ? (elapsed - loop * duration) / duration : (elapsed > 0 || !isBackwards ? 1f : 0f);
+            if (loops >= 0 && loop >= loops)
+            {
+                loop = loops - 1;
+                t = 1f;
+            }
+            if (loopType == LoopType.Yoyo && loop % 2 == 1)
+                t = 1f - t;
+            Apply(EaseFunctions.Evaluate(easeType, t));
+        }
+
+        void Finish()
+        {
+            isComplete = true;
+            isPlaying = false;
+            onComplete?.Invoke();
+            if (autoKill)
+                Kill(false);
+        }
+
+        internal void Play()
+        {
+            if (active && !isPlaying && (!isBackwards && !isComplete || isBackwards && elapsed > 0))
+            {
+                isPlaying = true;
+                onPlay?.Invoke();
+            }
+        }
+
+        internal void Pause()
+        {
+            if (active && isPlaying)
+            {
+                isPlaying = false;
+                onPause?.Invoke();
+            }
+        }
+
+        internal void SetDirection(bool backwards)
+        {
+            isBackwards = backwards;
+            if (backwards)
+                isComplete = false;
+            Play();
+        }
+
+        /// <summary>Jumps to the end and calls onComplete; no effect on infinite loops or a finished tween.</summary>
+        internal void Complete()
+        {
+            if (!active || loops < 0 || isComplete)
+                return;
+            isBackwards = false;
+            elapsedDelay = delay;
+            elapsed = FullDuration;
+            Render();
+            Finish();
+        }
+
+        internal void Rewind(bool includeDelay)
+        {
+            if (!active)
+                return;
+            elapsed = 0f;
+            if (includeDelay)
+                elapsedDelay = 0f;
+            if (startupDone)
+                Render();
+            isPlaying = isComplete = false;
+            onRewind?.Invoke();
+        }
+
+        internal void Kill(bool complete)
+        {
+            if (!active)
+                return;
+            if (complete)
+                Complete();
+            if (!active)
+                return;
+            active = isPlaying = false;
+            TweenManager.tweens.Remove(this);
+            onKill?.Invoke();
+        }
+    }
+
+    public abstract class Tweener : Tween
+    {
+        protected Tweener(float duration) : base(duration) { }
+    }
+
+    /// <summary>Holds while the tween is alive and not complete.</summary>
+    sealed class TweenWait : YieldInstruction
+    {
+        readonly Tween tween;
+        internal TweenWait(Tween tween) { this.tween = tween; }
+        internal override bool KeepWaiting => tween.active && !tween.isComplete;
+    }
+
+    static class TweenManager
+    {
+        internal static readonly List<Tween> tweens = new List<Tween>();
+
+        static TweenManager()
+        {
+            Host.Ticked += Update;
+            Host.Resetting += () =>
+            {
+                foreach (var t in tweens)
+                    t.active = t.isPlaying = false;
+                tweens.Clear();
+            };
+        }
+
+        /// <summary>An exception in a tween's setter or callbacks is logged and kills that tween, as DOTween's safe mode does.</summary>
+        static void Update()
+        {
+            foreach (var t in tweens.ToArray())
+            {
+                try
+                {
+                    t.Tick(t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    t.Kill(false);
+                }
+            }
+        }
+    }
+}
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+
+    public class TweenerCore<T> : Tweener
+    {
+        readonly DOGetter<T> getter;
+        readonly DOSetter<T> setter;
+        readonly Func<T, T, float, T> lerp;
+        public T startValue, endValue;
+
+        internal TweenerCore(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerp) : base(duration)
+        {
+            this.getter = getter;
+            this.setter = setter;
+            this.endValue = endValue;
+            this.lerp = lerp;
+        }
+
+        /// <summary>The start value is read when the tween first runs, as in DOTween.</summary>
+        protected override void Startup() => startValue = getter();
+        protected override void Apply(float easedTime) => setter(lerp(startValue, endValue, easedTime));
+    }
+}

@@ -1,0 +1,136 @@
+// Stand-in for Unity's LineRenderer and Gradient: positions, widths and colours as state.
+using System;
+
+namespace UnityEngine
+{
+    public class LineRenderer : Renderer
+    {
+        Vector3[] m_Positions = { Vector3.zero, new Vector3(0, 0, 1) };
+
+        public Gradient colorGradient { get; set; } = new Gradient();
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+        public float widthMultiplier { get; set; } = 1f;
+        public bool useWorldSpace { get; set; } = true;
+        public bool loop { get; set; }
+
+        public int positionCount
+        {
+            get => m_Positions.Length;
+            set
+            {
+                var p = new Vector3[Math.Max(0, value)];
+                Array.Copy(m_Positions, p, Math.Min(p.Length, m_Positions.Length));
+                m_Positions = p;
+            }
+        }
+
+        public Color startColor
+        {
+            get => colorGradient.Evaluate(0);
+            set => colorGradient = Gradient.TwoColors(value, endColor);
+        }
+
+        public Color endColor
+        {
+            get => colorGradient.Evaluate(1);
+            set => colorGradient = Gradient.TwoColors(startColor, value);
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            var p = (Vector3[])m_Positions.Clone();
+            p[index] = position;
+            m_Positions = p;
+        }
+
+        public Vector3 GetPosition(int index) => m_Positions[index];
+
+        /// <summary>Sets up to positionCount points, as Unity does.</summary>
+        public void SetPositions(Vector3[] positions)
+        {
+            var p = (Vector3[])m_Positions.Clone();
+            Array.Copy(positions, p, Math.Min(p.Length, positions.Length));
+            m_Positions = p;
+        }
+    }
+
+    public struct GradientColorKey
+    {
+        public Color color;
+        public float time;
+
+        public GradientColorKey(Color col, float time)
+        {
+            color = col;
+            this.time = time;
+        }
+    }
+
+    public struct GradientAlphaKey
+    {
+        public float alpha;
+        public float time;
+
+        public GradientAlphaKey(float alpha, float time)
+        {
+            this.alpha = alpha;
+            this.time = time;
+        }
+    }
+
+    [Serializable]
+    public class Gradient
+    {
+        GradientColorKey[] m_ColorKeys = { new GradientColorKey(Color.white, 0), new GradientColorKey(Color.white, 1) };
+        GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1, 0), new GradientAlphaKey(1, 1) };
+
+        public GradientColorKey[] colorKeys
+        {
+            get => (GradientColorKey[])m_ColorKeys.Clone();
+            set { m_ColorKeys = (GradientColorKey[])value.Clone(); Array.Sort(m_ColorKeys, (a, b) => a.time.CompareTo(b.time)); }
+        }
+
+        public GradientAlphaKey[] alphaKeys
+        {
+            get => (GradientAlphaKey[])m_AlphaKeys.Clone();
+            set { m_AlphaKeys = (GradientAlphaKey[])value.Clone(); Array.Sort(m_AlphaKeys, (a, b) => a.time.CompareTo(b.time)); }
+        }
+
+        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
+        {
+            this.colorKeys = colorKeys;
+            this.alphaKeys = alphaKeys;
+        }
+
+        /// <summary>Blends the keys around the time linearly; before the first key or after the last the end key holds.</summary>
+        public Color Evaluate(float time)
+        {
+            Color c = Blend(m_ColorKeys.Length, i => m_ColorKeys[i].time, i => m_ColorKeys[i].color, time, Color.white);
+            float a = Blend(m_AlphaKeys.Length, i => m_AlphaKeys[i].time, i => new Color(m_AlphaKeys[i].alpha, 0, 0, 0), time, Color.white).r;
+            return new Color(c.r, c.g, c.b, a);
+        }
+
+        static Color Blend(int count, Func<int, float> timeOf, Func<int, Color> valueOf, float t, Color none)
+        {
+            if (count == 0)
+                return none;
+            if (t <= timeOf(0))
+                return valueOf(0);
+            for (int i = 1; i < count; i++)
+                if (t <= timeOf(i))
+                {
+                    float span = timeOf(i) - timeOf(i - 1);
+                    return Color.Lerp(valueOf(i - 1), valueOf(i), span > 0 ? (t - timeOf(i - 1)) / span : 1);
+                }
+            return valueOf(count - 1);
+        }
+
+        internal static Gradient TwoColors(Color start, Color end)
+        {
+            var g = new Gradient();
+            g.SetKeys(new[] { new GradientColorKey(start, 0), new GradientColorKey(end, 1) }, new[] { new GradientAlphaKey(start.a, 0), new GradientAlphaKey(end.a, 1) });
+            return g;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for Unity's RaycastHit: where a ray hit which collider.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        internal Collider m_Collider;
+
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider => m_Collider;
+        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
+        public Transform transform
+        {
+            get
+            {
+                Rigidbody body = rigidbody;
+                if (body != null)
+                    return body.transform;
+                return collider != null ? collider.transform : null;
+            }
+        }
+    }
+}

@@ -1,0 +1,228 @@
+// Stand-in for Unity's textures: pixel storage in memory; PNG/JPG decoding with StbImageSharp and a small PNG encoder.
+using System;
+using System.Buffers.Binary;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14, RGBAFloat = 20 }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth)
+        {
+            this.width = width;
+            this.height = height;
+            this.depth = depth;
+        }
+
+        public int depth { get; set; }
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        Color[] pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            format = textureFormat;
+            Resize(width, height);
+        }
+
+        public TextureFormat format { get; private set; }
+        public override int width { get => base.width; set => throw new NotSupportedException("Setting the size of a Texture2D is not supported."); }
+        public override int height { get => base.height; set => throw new NotSupportedException("Setting the size of a Texture2D is not supported."); }
+
+        void Resize(int w, int h)
+        {
+            base.width = w;
+            base.height = h;
+            pixels = new Color[w * h];
+        }
+
+        /// <summary>Coordinates outside the texture repeat or clamp by the wrap mode, as in Unity.</summary>
+        int Index(int x, int y)
+        {
+            if (wrapMode == TextureWrapMode.Repeat)
+            {
+                x = ((x % width) + width) % width;
+                y = ((y % height) + height) % height;
+            }
+            else
+            {
+                x = Math.Clamp(x, 0, width - 1);
+                y = Math.Clamp(y, 0, height - 1);
+            }
+            return y * width + x;
+        }
+
+        public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
+        public Color GetPixel(int x, int y) => pixels[Index(x, y)];
+        public void SetPixels(Color[] colors) => SetPixels(0, 0, width, height, colors);
+        public Color[] GetPixels() => GetPixels(0, 0, width, height);
+        public void SetPixels32(Color32[] colors) => SetPixels32(0, 0, width, height, colors);
+        public Color32[] GetPixels32() => Array.ConvertAll(pixels, ToColor32);
+
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+        {
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
+        }
+
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            var result = new Color[blockWidth * blockHeight];
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    result[j * blockWidth + i] = pixels[(y + j) * width + x + i];
+            return result;
+        }
+
+        public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
+        {
+            SetPixels(x, y, blockWidth, blockHeight, Array.ConvertAll(colors, c => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f)));
+        }
+
+        public void Apply() { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
+
+        internal static Color32 ToColor32(Color c)
+        {
+            static byte B(float f) => (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f);
+            return new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
+        }
+
+        internal bool Load(byte[] data)
+        {
+            StbImageSharp.ImageResult image;
+            try
+            {
+                image = StbImageSharp.ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            if (image == null || image.Width <= 0 || image.Height <= 0)
+                return false;
+            Resize(image.Width, image.Height);
+            // Image rows run top-down; Unity's row 0 is the bottom one.
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    int k = ((height - 1 - y) * width + x) * 4;
+                    pixels[y * width + x] = new Color(image.Data[k] / 255f, image.Data[k + 1] / 255f, image.Data[k + 2] / 255f, image.Data[k + 3] / 255f);
+                }
+            return true;
+        }
+
+        internal byte[] ToRgbaTopDown()
+        {
+            var rgba = new byte[width * height * 4];
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = ToColor32(pixels[y * width + x]);
+                    int k = ((height - 1 - y) * width + x) * 4;
+                    rgba[k] = c.r;
+                    rgba[k + 1] = c.g;
+                    rgba[k + 2] = c.b;
+                    rgba[k + 3] = c.a;
+                }
+            return rgba;
+        }
+    }
+
+    public static class ImageConversion
+    {
+        /// <summary>Decodes PNG or JPG data into the texture, resizing it; false when the data is no image.</summary>
+        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable = false)
+        {
+            return data != null && data.Length > 0 && tex.Load(data);
+        }
+
+        public static byte[] EncodeToPNG(this Texture2D tex) => Png.Encode(tex.width, tex.height, tex.ToRgbaTopDown());
+    }
+
+    public static class ScreenCapture
+    {
+        /// <summary>Nothing is rendered, so the shot is an opaque black PNG of the screen size.</summary>
+        public static void CaptureScreenshot(string filename, int superSize = 1)
+        {
+            int w = Screen.width * Math.Max(1, superSize), h = Screen.height * Math.Max(1, superSize);
+            var rgba = new byte[w * h * 4];
+            for (int i = 3; i < rgba.Length; i += 4)
+                rgba[i] = 255;
+            File.WriteAllBytes(filename, Png.Encode(w, h, rgba));
+        }
+    }
+
+    /// <summary>Writes 8-bit RGBA PNG files (rows top-down, no filtering).</summary>
+    internal static class Png
+    {
+        static readonly uint[] crcTable = MakeTable();
+
+        public static byte[] Encode(int width, int height, byte[] rgba)
+        {
+            var idat = new MemoryStream();
+            using (var z = new ZLibStream(idat, CompressionLevel.Fastest, true))
+                for (int y = 0; y < height; y++)
+                {
+                    z.WriteByte(0);
+                    z.Write(rgba, y * width * 4, width * 4);
+                }
+            var header = new byte[13];
+            BinaryPrimitives.WriteInt32BigEndian(header, width);
+            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
+            header[8] = 8;
+            header[9] = 6;
+            var png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            Chunk(png, "IHDR", header);
+            Chunk(png, "IDAT", idat.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void Chunk(Stream s, string type, byte[] data)
+        {
+            var buf = new byte[data.Length + 12];
+            BinaryPrimitives.WriteInt32BigEndian(buf, data.Length);
+            Encoding.ASCII.GetBytes(type, 0, 4, buf, 4);
+            data.CopyTo(buf, 8);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < data.Length + 8; i++)
+                crc = crcTable[(crc ^ buf[i]) & 0xFF] ^ (crc >> 8);
+            BinaryPrimitives.WriteUInt32BigEndian(buf.AsSpan(data.Length + 8), crc ^ 0xFFFFFFFF);
+            s.Write(buf);
+        }
+
+        static uint[] MakeTable()
+        {
+            var table = new uint[256];
+            for (uint n = 0; n < 256; n++)
+            {
+                uint c = n;
+                for (int k = 0; k < 8; k++)
+                    c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+                table[n] = c;
+            }
+            return table;
+        }
+    }
+}
