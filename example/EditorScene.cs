@@ -106,10 +106,187 @@ public static class EditorScene
 		views.Options_ShowRulersToggle.isOn = true;
 	}
 
+	static T Add<T>(string name, Transform parent = null, bool ui = false) where T : Component
+	{
+		return New(name, parent, ui).AddComponent<T>();
+	}
+
+	static Button Button(string name, Transform parent)
+	{
+		return (Button)Control(typeof(Button), name, parent);
+	}
+
+	static Material Material(string name, Color color)
+	{
+		return new Material(Shader.Find("Standard")) { name = name, color = color };
+	}
+
+	/// <summary>A prop's prefab: blank cube art of the template's size standing on its origin, and its clearance areas.</summary>
+	static PropTemplate Template(Transform templates, string id, PropType type, SpecialPropType special, Vector3 size,
+		float fromFloor = 0, float areaDepth = 0, string areaMessage = "")
+	{
+		var prefab = New(id, templates);
+		var art = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		art.name = id + "_Art";
+		art.transform.SetParent(prefab.transform, false);
+		art.transform.localPosition = new Vector3(0, size.y / 2, 0);
+		art.transform.localScale = size;
+		if (areaDepth > 0)
+		{
+			var area = Add<PropArea>(id + "_Area", prefab.transform);
+			area.size = new Vector3(size.x, 0.1f, areaDepth);
+			area.type = PropAreaType.Occupied;
+			area.message = areaMessage;
+			area.transform.localPosition = new Vector3(0, 0.05f, -(size.z + areaDepth) / 2);
+			var box = area.gameObject.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = area.size;
+		}
+		prefab.SetActive(false);
+		var template = ScriptableObject.CreateInstance<PropTemplate>();
+		template.name = id;
+		template.uniqueIdentifier = id;
+		template.prefab = prefab;
+		template.propType = type;
+		template.specialPropType = special;
+		template.dimensions = size;
+		template.distanceFromFloor = fromFloor;
+		return template;
+	}
+
+	static DisabilityProblem Problem(DisabilityProblemEvent e, DisabilityProblemSeverity severity, string message)
+	{
+		var problem = ScriptableObject.CreateInstance<DisabilityProblem>();
+		problem.uniqueIdentifier = e.ToString();
+		problem.displayEvent = e;
+		problem.severity = severity;
+		problem.disabilities = Disability.All;
+		problem.message = message;
+		return problem;
+	}
+
 	public static void Build()
 	{
 		Program.NewScene();
+		var camera = Add<Camera>("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 8, -6);
+		camera.transform.rotation = Quaternion.Euler(50, 0, 0);
+
+		var materials = Add<Materials>("Materials");
+		Set(materials, "accent", Material("Accent", new Color(1f, 0.6f, 0.1f)));
+		Set(materials, "walls", Material("Walls", new Color(0.9f, 0.9f, 0.85f)));
+		Set(materials, "floors", Material("Floors", new Color(0.55f, 0.4f, 0.3f)));
+		Set(materials, "rulers", Material("Rulers", Color.yellow));
+
 		var canvas = New("Canvas", null, true).transform;
-		BuildViews(New("Views").AddComponent<Views>(), canvas);
+		var bar = Add<StepProgressBar>("StepProgressBar", canvas, true);
+		bar.inactive = Color.gray;
+		bar.active = new Color(1f, 0.6f, 0.1f);
+		bar.prefab = (RectTransform)New("StepPrefab", bar.transform, true).transform;
+		Add<Image>("StepImage", bar.prefab);
+		Text("StepNumber", bar.prefab);
+
+		var problems = Add<DisabilityProblems>("DisabilityProblems");
+		problems.problems = new List<DisabilityProblem>
+		{
+			Problem(DisabilityProblemEvent.NotEnoughSurface, DisabilityProblemSeverity.Warning, "Za mało wolnej przestrzeni: na każdą osobę przy biurku potrzeba 2 m2."),
+			Problem(DisabilityProblemEvent.NoDeskFound, DisabilityProblemSeverity.Warning, "W pomieszczeniu nie ma biurka."),
+			Problem(DisabilityProblemEvent.ProperChair, DisabilityProblemSeverity.Information, "Krzesło powinno mieć regulowaną wysokość i podłokietniki."),
+			Problem(DisabilityProblemEvent.PointDeskAtDoor, DisabilityProblemSeverity.Warning, "Biurko powinno stać tak, by siedząca przy nim osoba widziała drzwi."),
+			Problem(DisabilityProblemEvent.DeskLamp, DisabilityProblemSeverity.Information, "Stanowisko przy biurku powinno być dobrze oświetlone."),
+			Problem(DisabilityProblemEvent.NoDoorFound, DisabilityProblemSeverity.Error, "W pomieszczeniu nie ma drzwi."),
+			Problem(DisabilityProblemEvent.ProperDoor, DisabilityProblemSeverity.Error, "Drzwi są za wąskie: potrzeba co najmniej 0,90 m."),
+			Problem(DisabilityProblemEvent.PathToDeskNotFound, DisabilityProblemSeverity.Error, "Brak przejazdu wózkiem od drzwi do biurka."),
+		};
+		Add<DisabilityHintsManager>("DisabilityHintsManager").hints = new List<DisabilityHintTemplate>();
+
+		var popup = New("Popup", canvas, true).AddComponent<Popup>();
+		popup.Popup_Container = (RectTransform)New("Popup_Container", popup.transform, true).transform;
+		popup.Popup_MessageText = Text("Popup_MessageText", popup.Popup_Container);
+		popup.Popup_InputField = Add<InputField>("Popup_InputField", popup.Popup_Container, true);
+		popup.Popup_OkButton = Button("Popup_OkButton", popup.Popup_Container);
+		popup.Popup_YesButton = Button("Popup_YesButton", popup.Popup_Container);
+		popup.Popup_NoButton = Button("Popup_NoButton", popup.Popup_Container);
+		popup.Popup_CancelButton = Button("Popup_CancelButton", popup.Popup_Container);
+		popup.Popup_Container.gameObject.SetActive(false);
+
+		var fade = Add<ScreenFade>("ScreenFade", canvas, true);
+		fade.image = fade.gameObject.AddComponent<Image>();
+		fade.image.color = new Color(0, 0, 0, 0);
+
+		var toastObject = New("Toast", canvas, true);
+		toastObject.SetActive(false);
+		var toast = toastObject.AddComponent<Toast>();
+		var toastContainer = New("Toast_Container", toastObject.transform, true).transform;
+		Set(toast, "container", toastContainer);
+		Set(toast, "text", Text("Toast_Text", toastContainer));
+		Set(toast, "toolTipImage", Add<RawImage>("Toast_ToolTipImage", toastObject.transform, true));
+		toastContainer.gameObject.SetActive(false);
+		toastObject.SetActive(true);
+
+		var toast2D = Add<Toast2D>("Toast2D", canvas, true);
+		toast2D.messagePrefab = Text("Toast2D_MessagePrefab", toast2D.transform);
+		toast2D.messagePrefab.gameObject.SetActive(false);
+
+		var room = Add<Room>("Room");
+		var templates = New("PropTemplates").transform;
+		var props = Add<Props>("Props");
+		props.propTemplates = new List<PropTemplate>
+		{
+			Template(templates, "door", PropType.Wall, SpecialPropType.Door, new Vector3(1f, 2.1f, 0.1f)),
+			Template(templates, "window", PropType.Wall, SpecialPropType.None, new Vector3(1f, 1.2f, 0.1f), 0.9f),
+			Template(templates, "wardrobe", PropType.Static, SpecialPropType.None, new Vector3(1f, 2f, 0.6f), 0, 0.8f, "Przed szafą musi zostać wolne miejsce."),
+			Template(templates, "chair", PropType.Static, SpecialPropType.Chair, new Vector3(0.5f, 0.9f, 0.5f)),
+			Template(templates, "lamp", PropType.Static, SpecialPropType.Lamp, new Vector3(0.3f, 0.5f, 0.3f)),
+			Template(templates, "computer", PropType.Static, SpecialPropType.Computer, new Vector3(0.5f, 0.4f, 0.2f)),
+			Template(templates, "desk", PropType.Static, SpecialPropType.Desk, new Vector3(1.2f, 0.75f, 0.6f), 0, 0.8f, "Miejsce przy biurku musi zostać wolne."),
+			Template(templates, "box", PropType.Dynamic, SpecialPropType.None, new Vector3(0.3f, 0.3f, 0.3f)),
+		};
+
+		var floorPlane = GameObject.CreatePrimitive(PrimitiveType.Quad);
+		floorPlane.name = "FloorVisualizerPlane";
+		Object.DestroyImmediate(floorPlane.GetComponent<Collider>());
+		var floor = Add<FloorVisualizer>("FloorVisualizer");
+		floor.floorRenderer = floorPlane.GetComponent<Renderer>();
+		floorPlane.transform.SetParent(floor.transform, false);
+		Add<PropPathUpdater>("PropPathUpdater");
+		Add<MouseTools>("MouseTools");
+		Add<CameraController>("CameraController").cam = camera;
+		var grid = Add<SquareGrid>("SquareGrid");
+		grid.lines = grid.gameObject.AddComponent<LineRenderer>();
+		grid.lines.enabled = false;
+
+		var background = Add<BackgroundImage>("BackgroundImage", canvas, true);
+		background.openWindow = Button("BackgroundImage_OpenButton", background.transform);
+		background.window = (RectTransform)New("BackgroundImage_Window", background.transform, true).transform;
+		background.selectImage = Button("BackgroundImage_SelectButton", background.window);
+		background.applyChanges = Button("BackgroundImage_ApplyButton", background.window);
+		background.scale = Add<InputField>("BackgroundImage_Scale", background.window, true);
+		background.scale.text = "1";
+		background.window.gameObject.SetActive(false);
+		var plane = GameObject.CreatePrimitive(PrimitiveType.Plane);
+		plane.name = "BackgroundImage_Plane";
+		Object.DestroyImmediate(plane.GetComponent<Collider>());
+		plane.transform.position = new Vector3(0, -0.2f, 0);
+		background.targetRenderer = plane.GetComponent<Renderer>();
+		background.targetRenderer.sharedMaterial = Material("Background", Color.white);
+		background.targetRenderer.enabled = false;
+
+		var stats = Add<Stats>("Stats", canvas, true);
+		stats.leftText = Text("Stats_LeftText", stats.transform);
+		stats.rightText = Text("Stats_RightText", stats.transform);
+		stats.graph = Add<RawImage>("Stats_Graph", stats.transform, true);
+		Add<Hacky>("Hacky");
+		Add<Screenshoter>("Screenshoter");
+		var openImage = Button("CanvasSampleOpenFileImage", canvas);
+		openImage.gameObject.AddComponent<CanvasSampleOpenFileImage>().output = Add<RawImage>("CanvasSampleOpenFileImage_Output", canvas, true);
+		var openText = Button("CanvasSampleOpenFileText", canvas);
+		openText.gameObject.AddComponent<CanvasSampleOpenFileText>().output = Text("CanvasSampleOpenFileText_Output", canvas);
+
+		var views = New("Views").AddComponent<Views>();
+		BuildViews(views, canvas);
+		PlayerRig.Build(views.View9_InteractionContainer.transform);
+		Host.Frame();
 	}
 }

@@ -81,6 +81,7 @@ public static class ScenarioScene
 		New("ToolsManager").AddComponent<ToolsManager>();
 		// The trainee holds the screwdriver in the right hand; its tip is the action point.
 		var screwdriver = New("Screwdriver", rightHand);
+		screwdriver.layer = LayerMask.NameToLayer("IgnoreBeam");
 		screwdriver.transform.localPosition = new Vector3(0, 0, 0.1f);
 		screwdriver.AddComponent<BoxCollider>().size = new Vector3(0.03f, 0.03f, 0.15f);
 		Cube("ScrewdriverModel", screwdriver.transform, screwdriver.transform.position, new Vector3(0.03f, 0.03f, 0.15f));

@@ -19,8 +19,16 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0f;
+        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : KeyAxis(axisName);
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
+
+        /// <summary>Unity's default Input Manager axes not set by the host: Horizontal from A/D and the arrows, Vertical from S/W and the arrows (unsmoothed).</summary>
+        static float KeyAxis(string axisName) =>
+            axisName == "Horizontal" ? KeyPair(KeyCode.D, KeyCode.RightArrow, KeyCode.A, KeyCode.LeftArrow)
+            : axisName == "Vertical" ? KeyPair(KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow) : 0f;
+
+        static float KeyPair(KeyCode positive, KeyCode altPositive, KeyCode negative, KeyCode altNegative) =>
+            (GetKey(positive) || GetKey(altPositive) ? 1f : 0f) - (GetKey(negative) || GetKey(altNegative) ? 1f : 0f);
 
         /// <summary>Host: presses or releases a key; a change makes GetKeyDown or GetKeyUp true until the frame ends.</summary>
         public static void SetKey(KeyCode key, bool pressed)

@@ -1,0 +1,19 @@
+// The start (issue 3): the editor scene driven through the input lines.
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void InputLinesCreateARoomAndReachStep3()
+	{
+		EditorScene.Build();
+		Assert.Contains("Wybierz pomieszczenie", Driver.Show());
+		foreach (var line in new[] { "click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton",
+			"type View2_WidthInputField 4,5", "type View2_DepthInputField 3", "click View2_NextButton" })
+			Driver.Line(line);
+		Assert.Contains("Kolory ścian i podłogi", Driver.Show());
+		Assert.Equal(new Vector3(4.5f, 2.5f, 3f), Room.instance.dimensions);
+		Assert.Equal("Sala", Room.instance.roomName);
+	}
+}
