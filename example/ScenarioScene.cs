@@ -90,6 +90,7 @@ public static class ScenarioScene
 		Set(screwdriver.AddComponent<Tool>(), "actionPoints", new[] { tip.transform });
 
 		var lamp = At("Lamp", null, new Vector3(-1, 0, 3)).AddComponent<BreakdownPointToggle>();
+		Set(lamp, "uuid", "5a0c1e52-7d3b-4f0e-9a61-2c8e4b7f1d30");
 		Set(lamp, "name", "Lampa");
 		lamp.enabledDefault = new[] { Cube("LampOn", lamp.transform, new Vector3(-1, 2, 3), Vector3.one * 0.2f) };
 		lamp.enabledBroken = new[] { Cube("LampBroken", lamp.transform, new Vector3(-1, 2, 3), Vector3.one * 0.2f) };

@@ -7,7 +7,7 @@ public class Screenshoter : MonoBehaviour
     {
         if(Input.GetKeyDown(KeyCode.F11))
         {
-            ScreenCapture.CaptureScreenshot(string.Format("screenshot_{0}.png", System.DateTime.Now.ToString("%yyyy%MM%dd%HH%mm%ss")));
+            ScreenCapture.CaptureScreenshot(string.Format("screenshot_{0}.png", System.DateTime.Now.ToString("yyyyMMddHHmmss")));
         }
     }
 }

@@ -594,7 +594,7 @@ public class Views : Singleton<Views>
 					selectedRoomSaveId = idCopy;
 			});
 
-			var text = toggle.GetComponentInChildren<Text>();
+			var text = toggle.GetComponentInChildren<Text>(true);
 			text.text = rooms[i].name;
 		}
 
