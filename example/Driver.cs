@@ -70,7 +70,10 @@ public static class Driver
 					Host.Frame();
 					Input.SetKey(key, false);
 					break;
-				case "axis": Input.SetAxis(arg, Number(parts[2])); break;
+				case "axis":
+					var rest = line.Trim().Substring(5);
+					Input.SetAxis(rest.Substring(0, rest.LastIndexOf(' ')), Number(rest.Substring(rest.LastIndexOf(' ') + 1)));
+					break;
 				case "xr": XRSettings.enabled = arg == "on"; break;
 				case "node":
 					var v = parts[2].Split(' ').Select(Number).ToArray();
