@@ -82,8 +82,6 @@ public static class EditorScene
 			var parent = parentField == null ? canvas : Make(parentField).transform;
 			bool raw = f.Name.StartsWith("View") && f.Name.EndsWith("_ButtonPrefab");
 			c = Control(f.FieldType, f.Name, parent, raw);
-			if (f.Name == "View1_TogglePrefab")
-				Text("View1_ToggleLabel", c.transform);
 			made[f.Name] = c;
 			f.SetValue(views, f.FieldType == typeof(GameObject) ? (object)c.gameObject : c);
 			if (f.Name.EndsWith("Prefab") || f.Name.EndsWith("_Container") && f.Name != "View0_Container" && f.Name != "RightPaneContainer"

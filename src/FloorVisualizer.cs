@@ -73,8 +73,10 @@ public class FloorVisualizer : Singleton<FloorVisualizer>
                 : (Obstructs(collider) ? NodeType.Obstruction : NodeType.Free);
             if(type == NodeType.Free) continue;
 
-            // A cell lies under the collider when the collider reaches into the circle inside it.
+            // Anything starting above head height, such as the wall over a door, leaves the floor free.
             Bounds bounds = collider.bounds;
+            if(bounds.min.y > 2f) continue;
+            // A cell lies under the collider when the collider reaches into the circle inside it.
             for(int x = Mathf.Max(0, Mathf.FloorToInt(bounds.min.x / cellSize)); x <= Mathf.Min(grid.GetUpperBound(0), Mathf.FloorToInt(bounds.max.x / cellSize)); ++x)
             {
                 for(int y = Mathf.Max(0, Mathf.FloorToInt(bounds.min.z / cellSize)); y <= Mathf.Min(grid.GetUpperBound(1), Mathf.FloorToInt(bounds.max.z / cellSize)); ++y)
