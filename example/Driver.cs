@@ -17,11 +17,13 @@ public static class Driver
 		return float.Parse(s.Replace(',', '.'), CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The active GameObject of that name, else the first inactive one.</summary>
+	/// <summary>The active GameObject of that name, else the first inactive one; NAME#n is the n-th active one.</summary>
 	public static GameObject FindObject(string name)
 	{
+		int n = name.Contains('#') ? int.Parse(name.Substring(name.IndexOf('#') + 1)) : 1;
+		name = name.Split('#')[0];
 		var all = Resources.FindObjectsOfTypeAll<Transform>().Where(t => t != null && t.name == name).Select(t => t.gameObject);
-		return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault();
+		return all.Where(g => g.activeInHierarchy).Skip(n - 1).FirstOrDefault() ?? all.FirstOrDefault();
 	}
 
 	public static T Find<T>(string name)

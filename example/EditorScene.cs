@@ -135,7 +135,8 @@ public static class EditorScene
 			area.size = new Vector3(size.x, 0.1f, areaDepth);
 			area.type = PropAreaType.Occupied;
 			area.message = areaMessage;
-			area.transform.localPosition = new Vector3(0, 0.05f, -(size.z + areaDepth) / 2);
+			area.transform.localPosition = new Vector3(0, 0.06f, -(size.z + areaDepth) / 2 - 0.01f);
+			area.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
 			var box = area.gameObject.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = area.size;

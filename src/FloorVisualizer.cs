@@ -63,7 +63,8 @@ public class FloorVisualizer : Singleton<FloorVisualizer>
     /// </summary>
     public void UpdateGridAndPaths(Prop ignoredProp = null)
     {
-        foreach(Node node in grid) node.type = NodeType.Free;
+        // Path marks stay until PropPathUpdater.Begin clears them for a new run.
+        foreach(Node node in grid) node.type = NodeType.Free | (node.type & NodeType.Path);
 
         foreach(Collider collider in FindObjectsOfType<Collider>())
         {
@@ -82,9 +83,9 @@ public class FloorVisualizer : Singleton<FloorVisualizer>
                 for(int y = Mathf.Max(0, Mathf.FloorToInt(bounds.min.z / cellSize)); y <= Mathf.Min(grid.GetUpperBound(1), Mathf.FloorToInt(bounds.max.z / cellSize)); ++y)
                 {
                     Vector3 center = new Vector3((x + 0.5f) * cellSize, bounds.center.y, (y + 0.5f) * cellSize);
-                    if(grid[x, y].type != NodeType.Obstruction && (collider.ClosestPoint(center) - center).magnitude < cellSize * 0.49f)
+                    if((grid[x, y].type & NodeType.Obstruction) == 0 && (collider.ClosestPoint(center) - center).magnitude < cellSize * 0.49f)
                     {
-                        grid[x, y].type = type;
+                        grid[x, y].type = type | (grid[x, y].type & NodeType.Path);
                     }
                 }
             }

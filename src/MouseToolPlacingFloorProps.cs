@@ -64,8 +64,8 @@ public class MouseToolPlacingFloorProps : MouseTool
         // already null, so a placed prop is kept.
         if(spawnedProp)
 		{
-            Views.instance.PropPlacedOrRemoved(spawnedProp, true);
             Props.DestroyProp(spawnedProp);
+            Views.instance.PropPlacedOrRemoved(spawnedProp, true);
             spawnedProp = null;
             FloorVisualizer.instance.UpdateGridAndPaths(null);
 		}
@@ -74,6 +74,7 @@ public class MouseToolPlacingFloorProps : MouseTool
         backRuler.Destroy();
         rightRuler.Destroy();
         leftRuler.Destroy();
+        if(warningToast != null) warningToast.Hide();
 
         // Placement by click clears onPropPlaced first, so this call only fires after an abort and
         // passes null.

@@ -20,8 +20,7 @@ public enum SpecialPropType
 
 public enum PropAreaType
 {
-    Occupied,
-    Free
+    Occupied
 }
 
 /// <summary>

@@ -3,5 +3,4 @@ using UnityEngine;
 
 public class QuickOutline : MonoBehaviour
 {
-    public Color outlineColor = Color.white;
 }
