@@ -78,6 +78,8 @@ public static class EditorScene
 				: f.Name.EndsWith("_Container") || group == "" ? null : group + "_Container";
 			if (f.Name == "Problems_TextPrefab")
 				parentName = "Problems_TextContainer";
+			if (f.Name == "View6_FreeSpaceText")
+				parentName = "RightPaneContainer";
 			var parentField = parentName == null ? null : fields.FirstOrDefault(p => p.Name == parentName);
 			var parent = parentField == null ? canvas : Make(parentField).transform;
 			bool raw = f.Name.StartsWith("View") && f.Name.EndsWith("_ButtonPrefab");
