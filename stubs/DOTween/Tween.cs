@@ -7,19 +7,12 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum LoopType { Restart, Yoyo, Incremental }
-
     public abstract class Tween
     {
         public object target;
-        public object id;
-        public float timeScale = 1f;
-        public bool isIndependentUpdate;
-        public TweenCallback onPlay, onPause, onRewind, onUpdate, onComplete, onKill;
+        public TweenCallback onComplete;
 
-        internal float duration, delay, elapsedDelay, elapsed;
-        internal int loops = 1;
-        internal LoopType loopType;
+        internal float duration, elapsed;
         internal Ease easeType = DOTween.defaultEaseType;
         internal bool autoKill = DOTween.defaultAutoKill, active = true, isPlaying = true, isBackwards, isComplete, startupDone;
 
@@ -32,7 +25,7 @@ namespace DG.Tweening
         protected abstract void Startup();
         protected abstract void Apply(float easedTime);
 
-        float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
+        float FullDuration => duration;
 
         internal void Tick(float dt)
         {
@@ -43,23 +36,13 @@ namespace DG.Tweening
                 Kill(false);
                 return;
             }
-            dt *= timeScale;
-            if (!isBackwards && elapsedDelay < delay)
-            {
-                elapsedDelay += dt;
-                if (elapsedDelay < delay)
-                    return;
-                dt = elapsedDelay - delay;
-            }
             elapsed = Math.Clamp(elapsed + (isBackwards ? -dt : dt), 0f, FullDuration);
             Render();
-            onUpdate?.Invoke();
             if (!isBackwards && elapsed >= FullDuration)
                 Finish();
             else if (isBackwards && elapsed <= 0f)
             {
                 isPlaying = false;
-                onRewind?.Invoke();
             }
         }
 
@@ -70,15 +53,7 @@ namespace DG.Tweening
                 startupDone = true;
                 Startup();
             }
-            int loop = duration > 0 ? (int)(elapsed / duration) : 0;
-            float t = duration > 0 ? (elapsed - loop * duration) / duration : (elapsed > 0 || !isBackwards ? 1f : 0f);
-            if (loops >= 0 && loop >= loops)
-            {
-                loop = loops - 1;
-                t = 1f;
-            }
-            if (loopType == LoopType.Yoyo && loop % 2 == 1)
-                t = 1f - t;
+            float t = duration > 0 ? elapsed / duration : (elapsed > 0 || !isBackwards ? 1f : 0f);
             Apply(EaseFunctions.Evaluate(easeType, t));
         }
 
@@ -96,7 +71,6 @@ namespace DG.Tweening
             if (active && !isPlaying && (!isBackwards && !isComplete || isBackwards && elapsed > 0))
             {
                 isPlaying = true;
-                onPlay?.Invoke();
             }
         }
 
@@ -105,7 +79,6 @@ namespace DG.Tweening
             if (active && isPlaying)
             {
                 isPlaying = false;
-                onPause?.Invoke();
             }
         }
 
@@ -117,29 +90,15 @@ namespace DG.Tweening
             Play();
         }
 
-        /// <summary>Jumps to the end and calls onComplete; no effect on infinite loops or a finished tween.</summary>
+        /// <summary>Jumps to the end and calls onComplete; no effect on a finished tween.</summary>
         internal void Complete()
         {
-            if (!active || loops < 0 || isComplete)
+            if (!active || isComplete)
                 return;
             isBackwards = false;
-            elapsedDelay = delay;
             elapsed = FullDuration;
             Render();
             Finish();
-        }
-
-        internal void Rewind(bool includeDelay)
-        {
-            if (!active)
-                return;
-            elapsed = 0f;
-            if (includeDelay)
-                elapsedDelay = 0f;
-            if (startupDone)
-                Render();
-            isPlaying = isComplete = false;
-            onRewind?.Invoke();
         }
 
         internal void Kill(bool complete)
@@ -152,13 +111,7 @@ namespace DG.Tweening
                 return;
             active = isPlaying = false;
             TweenManager.tweens.Remove(this);
-            onKill?.Invoke();
         }
-    }
-
-    public abstract class Tweener : Tween
-    {
-        protected Tweener(float duration) : base(duration) { }
     }
 
     /// <summary>Holds while the tween is alive and not complete.</summary>
@@ -191,7 +144,7 @@ namespace DG.Tweening
             {
                 try
                 {
-                    t.Tick(t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime);
+                    t.Tick(Time.deltaTime);
                 }
                 catch (Exception e)
                 {
@@ -208,7 +161,7 @@ namespace DG.Tweening.Core
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public class TweenerCore<T> : Tweener
+    public class TweenerCore<T> : Tween
     {
         readonly DOGetter<T> getter;
         readonly DOSetter<T> setter;

@@ -7,13 +7,7 @@ public class SimpleAnimation : MonoBehaviour
 {
     public interface State
     {
-        bool enabled { get; set; }
-        float time { get; set; }
-        float normalizedTime { get; set; }
         float speed { get; set; }
-        string name { get; set; }
-        float length { get; }
-        AnimationClip clip { get; }
     }
 
     class StateImpl : State
@@ -24,15 +18,12 @@ public class SimpleAnimation : MonoBehaviour
         public string name { get; set; }
         public AnimationClip clip { get; set; }
         public float length => clip != null ? clip.length : 0f;
-        public float normalizedTime { get => length > 0 ? time / length : 0f; set => time = value * length; }
     }
 
     [SerializeField] AnimationClip m_Clip;
     [SerializeField] bool m_PlayAutomatically = true;
     [System.NonSerialized] List<StateImpl> states;
 
-    public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
-    public bool playAutomatically { get => m_PlayAutomatically; set => m_PlayAutomatically = value; }
     public bool isPlaying => States.Any(s => s.enabled);
 
     /// <summary>The clip set on the component is the state named "Default".</summary>
@@ -69,7 +60,6 @@ public class SimpleAnimation : MonoBehaviour
 
     public State GetState(string name) => States.FirstOrDefault(s => s.name == name);
     public IEnumerable<State> GetStates() => States.ToArray();
-    public bool IsPlaying(string stateName) => States.Any(s => s.name == stateName && s.enabled);
 
     /// <summary>Plays the first state, the component's own clip.</summary>
     public bool Play() => States.Count > 0 && Play(States[0].name);

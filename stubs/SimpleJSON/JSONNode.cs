@@ -10,42 +10,28 @@ using System.Text.Json;
 
 namespace SimpleJSON
 {
-    public enum JSONNodeType { Array = 1, Object = 2, String = 3, Number = 4, NullValue = 5, Boolean = 6 }
-
     public abstract class JSONNode
     {
-        public abstract JSONNodeType Tag { get; }
-        public virtual string Value { get => ""; set { } }
-        public virtual int Count => 0;
+        public virtual string Value { get => ""; }
         public virtual IEnumerable<JSONNode> Children => Enumerable.Empty<JSONNode>();
 
-        /// <summary>A missing key or index reads as a null node, as SimpleJSON's lazy nodes do.</summary>
+        /// <summary>A missing key reads as a null node, as SimpleJSON's lazy nodes do.</summary>
         public virtual JSONNode this[string key] { get => JSONNull.Instance; set { } }
-        public virtual JSONNode this[int index] { get => JSONNull.Instance; set { } }
 
         public virtual void Add(string key, JSONNode item) { }
         public void Add(JSONNode item) => Add(null, item);
 
-        public bool IsNull => Tag == JSONNodeType.NullValue;
-        public JSONArray AsArray => this as JSONArray;
-        public JSONObject AsObject => this as JSONObject;
-
         public virtual double AsDouble
         {
             get => double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0.0;
-            set => Value = value.ToString("R", CultureInfo.InvariantCulture);
         }
-        public float AsFloat { get => (float)AsDouble; set => AsDouble = value; }
-        public int AsInt { get => (int)AsDouble; set => AsDouble = value; }
         public long AsLong
         {
             get => long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : (long)AsDouble;
-            set => Value = value.ToString(CultureInfo.InvariantCulture);
         }
         public virtual bool AsBool
         {
             get => bool.TryParse(Value, out var v) ? v : !string.IsNullOrEmpty(Value);
-            set => Value = value ? "true" : "false";
         }
 
         public static JSONNode Parse(string aJSON)
@@ -90,29 +76,8 @@ namespace SimpleJSON
         }
 
         public static implicit operator JSONNode(string s) => s == null ? JSONNull.Instance : new JSONString(s);
-        public static implicit operator JSONNode(double n) => new JSONNumber(n);
-        public static implicit operator JSONNode(float n) => new JSONNumber(n);
-        public static implicit operator JSONNode(int n) => new JSONNumber(n);
         public static implicit operator JSONNode(long n) => new JSONNumber(n);
         public static implicit operator JSONNode(bool b) => new JSONBool(b);
-        public static implicit operator string(JSONNode d) => d?.Value;
-        public static implicit operator double(JSONNode d) => d == null ? 0 : d.AsDouble;
-        public static implicit operator float(JSONNode d) => d == null ? 0 : d.AsFloat;
-        public static implicit operator int(JSONNode d) => d == null ? 0 : d.AsInt;
-        public static implicit operator long(JSONNode d) => d == null ? 0 : d.AsLong;
-        public static implicit operator bool(JSONNode d) => d != null && d.AsBool;
-
-        /// <summary>A null node equals null, as in SimpleJSON.</summary>
-        public static bool operator ==(JSONNode a, object b)
-        {
-            if (ReferenceEquals(a, b))
-                return true;
-            bool aNull = a is null || a is JSONNull, bNull = b is null || b is JSONNull;
-            return aNull || bNull ? aNull && bNull : a.Equals(b);
-        }
-        public static bool operator !=(JSONNode a, object b) => !(a == b);
-        public override bool Equals(object obj) => ReferenceEquals(this, obj);
-        public override int GetHashCode() => base.GetHashCode();
     }
 
     public class JSONObject : JSONNode
@@ -120,20 +85,12 @@ namespace SimpleJSON
         readonly Dictionary<string, JSONNode> dict = new Dictionary<string, JSONNode>();
         readonly List<string> order = new List<string>();
 
-        public override JSONNodeType Tag => JSONNodeType.Object;
-        public override int Count => dict.Count;
         public override IEnumerable<JSONNode> Children => order.Select(k => dict[k]).ToArray();
 
         public override JSONNode this[string key]
         {
             get => dict.TryGetValue(key, out var v) ? v : JSONNull.Instance;
             set => Add(key, value);
-        }
-
-        public override JSONNode this[int index]
-        {
-            get => index >= 0 && index < order.Count ? dict[order[index]] : JSONNull.Instance;
-            set { if (index >= 0 && index < order.Count) dict[order[index]] = value ?? JSONNull.Instance; }
         }
 
         /// <summary>Replaces an existing key; a null key adds under a new unique name, as SimpleJSON does.</summary>
@@ -161,24 +118,8 @@ namespace SimpleJSON
     {
         readonly List<JSONNode> list = new List<JSONNode>();
 
-        public override JSONNodeType Tag => JSONNodeType.Array;
-        public override int Count => list.Count;
         public override IEnumerable<JSONNode> Children => list.ToArray();
 
-        /// <summary>Getting outside the array reads a null node; setting outside it appends.</summary>
-        public override JSONNode this[int index]
-        {
-            get => index >= 0 && index < list.Count ? list[index] : JSONNull.Instance;
-            set
-            {
-                if (index >= 0 && index < list.Count)
-                    list[index] = value ?? JSONNull.Instance;
-                else
-                    list.Add(value ?? JSONNull.Instance);
-            }
-        }
-
-        public override JSONNode this[string key] { get => JSONNull.Instance; set => Add(value); }
         public override void Add(string key, JSONNode item) => list.Add(item ?? JSONNull.Instance);
 
         internal override void Write(Utf8JsonWriter writer)
@@ -195,8 +136,7 @@ namespace SimpleJSON
         string data;
 
         public JSONString(string aData) => data = aData;
-        public override JSONNodeType Tag => JSONNodeType.String;
-        public override string Value { get => data; set => data = value; }
+        public override string Value { get => data; }
         internal override void Write(Utf8JsonWriter writer) => writer.WriteStringValue(data);
     }
 
@@ -205,13 +145,11 @@ namespace SimpleJSON
         double data;
 
         public JSONNumber(double aData) => data = aData;
-        public override JSONNodeType Tag => JSONNodeType.Number;
         public override string Value
         {
             get => data.ToString("R", CultureInfo.InvariantCulture);
-            set { if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var v)) data = v; }
         }
-        public override double AsDouble { get => data; set => data = value; }
+        public override double AsDouble { get => data; }
         internal override void Write(Utf8JsonWriter writer) => writer.WriteNumberValue(data);
     }
 
@@ -220,9 +158,8 @@ namespace SimpleJSON
         bool data;
 
         public JSONBool(bool aData) => data = aData;
-        public override JSONNodeType Tag => JSONNodeType.Boolean;
-        public override string Value { get => data ? "true" : "false"; set { if (bool.TryParse(value, out var v)) data = v; } }
-        public override bool AsBool { get => data; set => data = value; }
+        public override string Value { get => data ? "true" : "false"; }
+        public override bool AsBool { get => data; }
         internal override void Write(Utf8JsonWriter writer) => writer.WriteBooleanValue(data);
     }
 
@@ -230,8 +167,7 @@ namespace SimpleJSON
     {
         internal static readonly JSONNull Instance = new JSONNull();
 
-        public override JSONNodeType Tag => JSONNodeType.NullValue;
-        public override bool AsBool { get => false; set { } }
+        public override bool AsBool { get => false; }
         internal override void Write(Utf8JsonWriter writer) => writer.WriteNullValue();
     }
 }

@@ -4,18 +4,6 @@ using UnityEngine;
 
 namespace SFB
 {
-    public struct ExtensionFilter
-    {
-        public string Name;
-        public string[] Extensions;
-
-        public ExtensionFilter(string filterName, params string[] filterExtensions)
-        {
-            Name = filterName;
-            Extensions = filterExtensions;
-        }
-    }
-
     public class StandaloneFileBrowser
     {
         /// <summary>Host side: the paths the user picks, in order.</summary>
@@ -29,8 +17,5 @@ namespace SFB
         static string[] Next() => QueuedPaths.Count > 0 ? new[] { QueuedPaths.Dequeue() } : new string[0];
 
         public static string[] OpenFilePanel(string title, string directory, string extension, bool multiselect) => Next();
-        public static string[] OpenFilePanel(string title, string directory, ExtensionFilter[] extensions, bool multiselect) => Next();
-        public static string[] OpenFolderPanel(string title, string directory, bool multiselect) => Next();
-        public static string SaveFilePanel(string title, string directory, string defaultName, string extension) => QueuedPaths.Count > 0 ? QueuedPaths.Dequeue() : "";
     }
 }

@@ -46,37 +46,15 @@ namespace UniRx
             });
         }
 
-        public static IObservable<T> Return<T>(T value) => Rx.Return(value);
-        public static IObservable<T> Empty<T>() => Rx.Empty<T>();
-        public static IObservable<T> Never<T>() => Rx.Never<T>();
-        public static IObservable<T> Create<T>(Func<IObserver<T>, IDisposable> subscribe) => Rx.Create(subscribe);
-
         public static IObservable<T> AsObservable<T>(this IObservable<T> source) => Rx.AsObservable(source);
         public static IObservable<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate) => Rx.Where(source, predicate);
-        public static IObservable<TR> Select<T, TR>(this IObservable<T> source, Func<T, TR> selector) => Rx.Select(source, selector);
         public static IObservable<T> Take<T>(this IObservable<T> source, int count) => Rx.Take(source, count);
-        public static IObservable<T> Skip<T>(this IObservable<T> source, int count) => Rx.Skip(source, count);
         public static IObservable<T> TakeUntil<T, TOther>(this IObservable<T> source, IObservable<TOther> other) => Rx.TakeUntil(source, other);
-        public static IObservable<T> First<T>(this IObservable<T> source) => Rx.FirstAsync(source);
-        public static IObservable<T> First<T>(this IObservable<T> source, Func<T, bool> predicate) => Rx.FirstAsync(source, predicate);
 
         public static IObservable<T> Merge<T>(this IEnumerable<IObservable<T>> sources) => Rx.Merge(sources);
-        public static IObservable<T> Merge<T>(params IObservable<T>[] sources) => Rx.Merge(sources);
-        public static IObservable<T> Merge<T>(this IObservable<T> first, params IObservable<T>[] seconds)
-        {
-            var all = new IObservable<T>[seconds.Length + 1];
-            all[0] = first;
-            seconds.CopyTo(all, 1);
-            return Rx.Merge(all);
-        }
 
         /// <summary>Pairs the n-th values of all sources into one list each.</summary>
         public static IObservable<IList<T>> Zip<T>(this IEnumerable<IObservable<T>> sources) => Rx.Zip(sources);
-        public static IObservable<IList<T>> Zip<T>(params IObservable<T>[] sources) => Rx.Zip(sources);
-        public static IObservable<TR> CombineLatest<T1, T2, TR>(this IObservable<T1> left, IObservable<T2> right, Func<T1, T2, TR> selector)
-            => Rx.CombineLatest(left, right, selector);
-
-        public static IObservable<Unit> AsUnitObservable<T>(this IObservable<T> source) => Rx.Select(source, _ => Unit.Default);
 
         /// <summary>Ignores the values and emits one Unit when the source completes; errors pass on.</summary>
         public static IObservable<Unit> AsSingleUnitObservable<T>(this IObservable<T> source)
@@ -90,11 +68,5 @@ namespace UniRx
 
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
             => System.ObservableExtensions.Subscribe(source, onNext);
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted)
-            => System.ObservableExtensions.Subscribe(source, onNext, onCompleted);
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError)
-            => System.ObservableExtensions.Subscribe(source, onNext, onError);
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)
-            => System.ObservableExtensions.Subscribe(source, onNext, onError, onCompleted);
     }
 }

@@ -1,38 +1,23 @@
-// Stand-in for Unity's Camera: perspective and orthographic projection over the screen (or its target texture); rendering does nothing.
+// Stand-in for Unity's Camera: perspective and orthographic projection over the screen; rendering does nothing.
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
-    public enum StereoTargetEyeMask { None = 0, Left = 1, Right = 2, Both = 3 }
+    public enum StereoTargetEyeMask { None = 0, Both = 3 }
 
     public class Camera : Behaviour
     {
-        float? aspectOverride;
-
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-        public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
-        public static int allCamerasCount => allCameras.Length;
 
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.1921569f, 0.3019608f, 0.4745098f, 0f);
-        public RenderTexture targetTexture { get; set; }
         public StereoTargetEyeMask stereoTargetEye { get; set; } = StereoTargetEyeMask.Both;
 
-        public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
-        public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
-        public float aspect { get => aspectOverride ?? (float)pixelWidth / pixelHeight; set => aspectOverride = value; }
-
-        public void ResetAspect() => aspectOverride = null;
-        public void Render() { }
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+        public float aspect { get => (float)pixelWidth / pixelHeight; }
 
         /// The world point at a view position: x and y from -1 to 1 across the view, at a distance along the camera's forward axis.
         Vector3 ViewToWorld(float x, float y, float distance)
@@ -41,8 +26,6 @@ namespace UnityEngine
             return transform.position + transform.rotation * new Vector3(x * halfHeight * aspect, y * halfHeight, distance);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 position) => ViewToWorld(position.x * 2 - 1, position.y * 2 - 1, position.z);
-        public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
         public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
         public Vector3 ViewportToScreenPoint(Vector3 position) => new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
 

@@ -1,21 +1,13 @@
 // Stand-in for Unity's CharacterController: an upright capsule, treated as its box; Move moves the transform and stops on the ground below.
 namespace UnityEngine
 {
-    public enum CollisionFlags { None = 0, Sides = 1, CollidedSides = 1, Above = 2, CollidedAbove = 2, Below = 4, CollidedBelow = 4 }
+    public enum CollisionFlags { None = 0, Below = 4 }
 
     public class CharacterController : Collider
     {
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public Vector3 center { get; set; }
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public float skinWidth { get; set; } = 0.08f;
-        public float minMoveDistance { get; set; } = 0.001f;
-        public bool detectCollisions { get; set; } = true;
-        public bool enableOverlapRecovery { get; set; } = true;
-        public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
 
         internal override void WorldShape(out Vector3 c, out Quaternion rotation, out Vector3 halfExtents, out float r)
@@ -37,15 +29,7 @@ namespace UnityEngine
                 collisionFlags = CollisionFlags.Below;
             }
             transform.position += motion;
-            isGrounded = collisionFlags == CollisionFlags.Below;
-            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             return collisionFlags;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move((new Vector3(speed.x, 0, speed.z) + Physics.gravity) * Time.deltaTime);
-            return isGrounded;
         }
 
         /// The height of the controller's base above the nearest solid collider below its center (negative when sunk into it).

@@ -1,7 +1,7 @@
 // Stand-in for Unity's Cursor: lock state and visibility kept as state.
 namespace UnityEngine
 {
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {

@@ -1,30 +1,19 @@
 // Stand-in for Unity's Debug: logs go to standard output, errors and exceptions to standard error; drawing does nothing.
 using System;
+using System.IO;
 
 namespace UnityEngine
 {
     public static class Debug
     {
-        public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-        public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
-        public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-        public static void LogException(Exception exception) => Write(LogType.Exception, exception);
-        public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
+        public static void Log(object message) => Write(Console.Out, message);
+        public static void Log(object message, Object context) => Write(Console.Out, message);
+        public static void LogWarning(object message) => Write(Console.Out, message);
+        public static void LogError(object message) => Write(Console.Error, message);
+        public static void LogException(Exception exception) => Write(Console.Error, exception);
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true) { }
 
-        static void Write(LogType type, object message)
-        {
-            string text = message?.ToString() ?? "Null";
-            (type == LogType.Log || type == LogType.Warning ? Console.Out : Console.Error).WriteLine(text);
-            Application.Logged(text, type);
-        }
+        static void Write(TextWriter writer, object message) => writer.WriteLine(message?.ToString() ?? "Null");
     }
 }

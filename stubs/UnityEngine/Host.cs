@@ -55,7 +55,6 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Cursor.Reset();
-            Random.InitState(0);
             Raise(Resetting);
         }
 

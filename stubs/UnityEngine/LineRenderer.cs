@@ -8,11 +8,7 @@ namespace UnityEngine
         Vector3[] m_Positions = { Vector3.zero, new Vector3(0, 0, 1) };
 
         public Gradient colorGradient { get; set; } = new Gradient();
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
         public float widthMultiplier { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
-        public bool loop { get; set; }
 
         public int positionCount
         {

@@ -32,13 +32,5 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Coroutine.running.Where(c => c.owner == this && c.routine == routine).ToArray()) c.Stop();
-        }
-        public void StopAllCoroutines()
-        {
-            foreach (var c in Coroutine.running.Where(c => c.owner == this).ToArray()) c.Stop();
-        }
     }
 }

@@ -7,9 +7,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14, RGBAFloat = 20 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
+    public enum FilterMode { Point, Bilinear }
+    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
@@ -17,18 +17,6 @@ namespace UnityEngine
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-    }
-
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.width = width;
-            this.height = height;
-            this.depth = depth;
-        }
-
-        public int depth { get; set; }
     }
 
     public sealed class Texture2D : Texture
@@ -39,11 +27,9 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            format = textureFormat;
             Resize(width, height);
         }
 
-        public TextureFormat format { get; private set; }
         public override int width { get => base.width; set => throw new NotSupportedException("Setting the size of a Texture2D is not supported."); }
         public override int height { get => base.height; set => throw new NotSupportedException("Setting the size of a Texture2D is not supported."); }
 
@@ -72,10 +58,6 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
         public Color GetPixel(int x, int y) => pixels[Index(x, y)];
-        public void SetPixels(Color[] colors) => SetPixels(0, 0, width, height, colors);
-        public Color[] GetPixels() => GetPixels(0, 0, width, height);
-        public void SetPixels32(Color32[] colors) => SetPixels32(0, 0, width, height, colors);
-        public Color32[] GetPixels32() => Array.ConvertAll(pixels, ToColor32);
 
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
@@ -84,28 +66,12 @@ namespace UnityEngine
                     pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
         }
 
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            var result = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    result[j * blockWidth + i] = pixels[(y + j) * width + x + i];
-            return result;
-        }
-
         public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
         {
             SetPixels(x, y, blockWidth, blockHeight, Array.ConvertAll(colors, c => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f)));
         }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
-
-        internal static Color32 ToColor32(Color c)
-        {
-            static byte B(float f) => (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f);
-            return new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
-        }
 
         internal bool Load(byte[] data)
         {
@@ -130,22 +96,6 @@ namespace UnityEngine
                 }
             return true;
         }
-
-        internal byte[] ToRgbaTopDown()
-        {
-            var rgba = new byte[width * height * 4];
-            for (int y = 0; y < height; y++)
-                for (int x = 0; x < width; x++)
-                {
-                    Color32 c = ToColor32(pixels[y * width + x]);
-                    int k = ((height - 1 - y) * width + x) * 4;
-                    rgba[k] = c.r;
-                    rgba[k + 1] = c.g;
-                    rgba[k + 2] = c.b;
-                    rgba[k + 3] = c.a;
-                }
-            return rgba;
-        }
     }
 
     public static class ImageConversion
@@ -155,8 +105,6 @@ namespace UnityEngine
         {
             return data != null && data.Length > 0 && tex.Load(data);
         }
-
-        public static byte[] EncodeToPNG(this Texture2D tex) => Png.Encode(tex.width, tex.height, tex.ToRgbaTopDown());
     }
 
     public static class ScreenCapture

@@ -6,7 +6,6 @@ namespace UnityEngine
         static double scaled, unscaled;
 
         public static float time => (float)scaled;
-        public static float unscaledTime => (float)unscaled;
         public static float realtimeSinceStartup => (float)unscaled;
         public static float deltaTime { get; private set; } = 0.02f;
         public static float unscaledDeltaTime { get; private set; } = 0.02f;

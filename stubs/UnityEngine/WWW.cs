@@ -5,11 +5,10 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 bool isUri = Uri.TryCreate(url, UriKind.Absolute, out var uri);
@@ -25,11 +24,8 @@ namespace UnityEngine
             bytes ??= new byte[0];
         }
 
-        public string url { get; }
         public byte[] bytes { get; }
         public string error { get; }
-        public bool isDone => true;
-        public float progress => 1f;
         public override bool keepWaiting => false;
 
         public string text
@@ -50,7 +46,5 @@ namespace UnityEngine
                 return tex;
             }
         }
-
-        public void Dispose() { }
     }
 }

@@ -12,31 +12,25 @@ namespace UnityEngine.XR
             Host.Resetting += () =>
             {
                 enabled = false;
-                loadedDeviceName = "";
             };
         }
 
         public static bool enabled { get; set; }
-        public static string loadedDeviceName { get; set; } = "";
-        public static bool isDeviceActive => enabled;
     }
 
     public struct XRNodeState
     {
-        Vector3 m_Position, m_Velocity;
+        Vector3 m_Position;
         Quaternion m_Rotation;
-        bool hasPosition, hasRotation, hasVelocity;
+        bool hasPosition, hasRotation;
 
         public XRNode nodeType { get; set; }
         public bool tracked { get; set; }
-        public ulong uniqueID { get; set; }
         public Vector3 position { set { m_Position = value; hasPosition = true; } }
         public Quaternion rotation { set { m_Rotation = value; hasRotation = true; } }
-        public Vector3 velocity { set { m_Velocity = value; hasVelocity = true; } }
 
         public bool TryGetPosition(out Vector3 position) { position = m_Position; return hasPosition; }
         public bool TryGetRotation(out Quaternion rotation) { rotation = m_Rotation; return hasRotation; }
-        public bool TryGetVelocity(out Vector3 velocity) { velocity = m_Velocity; return hasVelocity; }
     }
 
     public static class InputTracking
@@ -67,8 +61,6 @@ namespace UnityEngine.XR
             if (XRSettings.enabled)
                 nodeStates.AddRange(states);
         }
-
-        internal static bool Has(XRNode node) => XRSettings.enabled && states.Exists(s => s.nodeType == node);
     }
 
     public struct InputDevice
@@ -79,9 +71,6 @@ namespace UnityEngine.XR
         {
             this.node = node;
         }
-
-        public bool isValid => InputTracking.Has(node);
-        public string name => isValid ? node.ToString() : null;
 
         public bool SendHapticImpulse(uint channel, float amplitude, float duration = 1f)
         {
