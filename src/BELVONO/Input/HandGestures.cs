@@ -4,9 +4,7 @@ namespace HandGestures
     public enum HandGestureType
     {
         Idle,
-        Point,
-        Grab,
-        Pinch
+        Point
     }
 }
 

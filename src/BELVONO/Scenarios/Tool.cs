@@ -6,8 +6,7 @@ namespace BELVONO.Scenarios
 {
     public enum ToolType
     {
-        Screwdriver,
-        Wrench
+        Screwdriver
     }
 
     public class Tool : MonoBehaviour
