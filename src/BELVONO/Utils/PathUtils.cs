@@ -1,7 +1,4 @@
 // Paths of the application's data files, in folders under persistentDataPath.
-using System.IO;
-using UnityEngine;
-
 namespace BELVONO.Utils
 {
     public static class PathUtils
@@ -12,9 +9,7 @@ namespace BELVONO.Utils
         /// </summary>
         public static string GetPath(string file, string folder)
         {
-            string directory = Path.Combine(Application.persistentDataPath, folder);
-            Directory.CreateDirectory(directory);
-            return Path.Combine(directory, file);
+            return global::Utils.GetOrCreatePersistentDirectory(folder, file);
         }
     }
 }
