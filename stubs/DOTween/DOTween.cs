@@ -35,11 +35,11 @@ namespace DG.Tweening
             return found.Length;
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId)
         {
             var found = Matching(targetOrId);
             foreach (var t in found)
-                t.Kill(complete);
+                t.Kill();
             return found.Length;
         }
     }

@@ -25,20 +25,18 @@ namespace DG.Tweening
         protected abstract void Startup();
         protected abstract void Apply(float easedTime);
 
-        float FullDuration => duration;
-
         internal void Tick(float dt)
         {
             if (!active || !isPlaying)
                 return;
             if (target is UnityEngine.Object o && o == null)
             {
-                Kill(false);
+                Kill();
                 return;
             }
-            elapsed = Math.Clamp(elapsed + (isBackwards ? -dt : dt), 0f, FullDuration);
+            elapsed = Math.Clamp(elapsed + (isBackwards ? -dt : dt), 0f, duration);
             Render();
-            if (!isBackwards && elapsed >= FullDuration)
+            if (!isBackwards && elapsed >= duration)
                 Finish();
             else if (isBackwards && elapsed <= 0f)
             {
@@ -63,7 +61,7 @@ namespace DG.Tweening
             isPlaying = false;
             onComplete?.Invoke();
             if (autoKill)
-                Kill(false);
+                Kill();
         }
 
         internal void Play()
@@ -96,17 +94,13 @@ namespace DG.Tweening
             if (!active || isComplete)
                 return;
             isBackwards = false;
-            elapsed = FullDuration;
+            elapsed = duration;
             Render();
             Finish();
         }
 
-        internal void Kill(bool complete)
+        internal void Kill()
         {
-            if (!active)
-                return;
-            if (complete)
-                Complete();
             if (!active)
                 return;
             active = isPlaying = false;
@@ -149,7 +143,7 @@ namespace DG.Tweening
                 catch (Exception e)
                 {
                     Debug.LogException(e);
-                    t.Kill(false);
+                    t.Kill();
                 }
             }
         }

@@ -117,12 +117,14 @@ namespace UnityEngine
             foreach (var b in behaviours) b.Sleep();
             foreach (var b in behaviours) if (b.awake) Host.Call(b, "OnDestroy");
             transform.Reparent(null);
-            foreach (var go in tree)
-            {
-                go.destroyed = true;
-                foreach (var c in go.components) c.destroyed = true;
-            }
+            foreach (var go in tree) go.MarkDestroyed();
             all.RemoveAll(go => go.destroyed);
+        }
+
+        internal void MarkDestroyed()
+        {
+            destroyed = true;
+            foreach (var c in components) c.destroyed = true;
         }
 
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);

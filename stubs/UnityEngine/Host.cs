@@ -44,11 +44,7 @@ namespace UnityEngine
         /// <summary>Destroys every object at once (no messages) and clears the engine's static state.</summary>
         public static void Reset()
         {
-            foreach (var go in GameObject.all)
-            {
-                go.destroyed = true;
-                foreach (var c in go.components) c.destroyed = true;
-            }
+            foreach (var go in GameObject.all) go.MarkDestroyed();
             GameObject.all.Clear();
             Object.pendingDestroys.Clear();
             Coroutine.running.Clear();

@@ -33,22 +33,12 @@ namespace UnityEngine
             set => colorGradient = Gradient.TwoColors(startColor, value);
         }
 
-        public void SetPosition(int index, Vector3 position)
-        {
-            var p = (Vector3[])m_Positions.Clone();
-            p[index] = position;
-            m_Positions = p;
-        }
+        public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
 
         public Vector3 GetPosition(int index) => m_Positions[index];
 
         /// <summary>Sets up to positionCount points, as Unity does.</summary>
-        public void SetPositions(Vector3[] positions)
-        {
-            var p = (Vector3[])m_Positions.Clone();
-            Array.Copy(positions, p, Math.Min(p.Length, positions.Length));
-            m_Positions = p;
-        }
+        public void SetPositions(Vector3[] positions) => Array.Copy(positions, m_Positions, Math.Min(m_Positions.Length, positions.Length));
     }
 
     public struct GradientColorKey

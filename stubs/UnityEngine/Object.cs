@@ -75,11 +75,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, position, rotation);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var source = original as GameObject ?? (original as Component)?.gameObject;
@@ -101,11 +101,7 @@ namespace UnityEngine
                 t.SetParent(parent, false);
                 t.SetPositionAndRotation(position.Value, rotation.Value);
             }
-            else if (parent is null || worldStays)
-            {
-                t.SetPositionAndRotation(s.position, s.rotation);
-                if (!(parent is null)) t.SetParent(parent, true);
-            }
+            else if (parent is null) t.SetPositionAndRotation(s.position, s.rotation);
             else t.SetParent(parent, false);
             root.SetActive(source.activeSelf);
             return map[original];

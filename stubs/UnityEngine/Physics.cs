@@ -27,20 +27,12 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; } = new Vector3(0, -9.81f, 0);
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
             CheckLayer(layer1, nameof(layer1));
             CheckLayer(layer2, nameof(layer2));
-            if (ignore)
-            {
-                ignoredLayers[layer1] |= 1u << layer2;
-                ignoredLayers[layer2] |= 1u << layer1;
-            }
-            else
-            {
-                ignoredLayers[layer1] &= ~(1u << layer2);
-                ignoredLayers[layer2] &= ~(1u << layer1);
-            }
+            ignoredLayers[layer1] |= 1u << layer2;
+            ignoredLayers[layer2] |= 1u << layer1;
         }
 
         public static bool GetIgnoreLayerCollision(int layer1, int layer2)

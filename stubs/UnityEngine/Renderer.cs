@@ -14,25 +14,17 @@ namespace UnityEngine
         public Material sharedMaterial
         {
             get => m_Materials.Length > 0 ? m_Materials[0] : null;
-            set
-            {
-                // A new array each time: a clone made by Instantiate may share the old one.
-                var mats = m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new Material[1];
-                mats[0] = value;
-                m_Materials = mats;
-            }
+            set => Materials()[0] = value;
         }
 
         /// <summary>The first get gives this renderer its own copy of the shared material, as Unity does.</summary>
-        public Material material
+        public Material material => Materials()[0] = Own(Materials()[0]);
+
+        Material[] Materials()
         {
-            get
-            {
-                var mats = m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new Material[1];
-                mats[0] = Own(mats[0]);
-                m_Materials = mats;
-                return mats[0];
-            }
+            if (m_Materials.Length == 0)
+                m_Materials = new Material[1];
+            return m_Materials;
         }
 
         Material Own(Material m)

@@ -13,8 +13,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; internal set; }
+        public int height { get; internal set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
     }
@@ -30,13 +30,10 @@ namespace UnityEngine
             Resize(width, height);
         }
 
-        public override int width { get => base.width; set => throw new NotSupportedException("Setting the size of a Texture2D is not supported."); }
-        public override int height { get => base.height; set => throw new NotSupportedException("Setting the size of a Texture2D is not supported."); }
-
         void Resize(int w, int h)
         {
-            base.width = w;
-            base.height = h;
+            width = w;
+            height = h;
             pixels = new Color[w * h];
         }
 

@@ -8,13 +8,7 @@ namespace UnityEngine.UI
     {
         [SerializeField] string m_Text = "";
 
-        public string text { get => m_Text; set => SetText(value); }
-
-        void SetText(string value)
-        {
-            value ??= "";
-            m_Text = value;
-        }
+        public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
     public class Dropdown : Selectable
