@@ -43,9 +43,7 @@ public static class EditorScene
 	static Component Control(System.Type type, string name, Transform parent, bool rawImage = false)
 	{
 		var go = New(name, parent, true);
-		if (type == typeof(RectTransform))
-			return go.transform;
-		if (type == typeof(GameObject))
+		if (type == typeof(RectTransform) || type == typeof(GameObject))
 			return go.transform;
 		if (type == typeof(Button) || type == typeof(Toggle))
 		{
@@ -73,11 +71,9 @@ public static class EditorScene
 			if (made.TryGetValue(f.Name, out var c))
 				return c;
 			string group = f.Name.Contains('_') ? f.Name.Substring(0, f.Name.IndexOf('_')) : "";
-			string parentName = f.Name.EndsWith("Prefab") ? f.Name.Replace("Prefab", "Container").Replace("_TextContainer", "_TextContainer")
+			string parentName = f.Name.EndsWith("Prefab") ? f.Name.Replace("Prefab", "Container")
 				: f.Name.EndsWith("_Container") && group.StartsWith("View") && group != "View9" ? "RightPaneContainer"
 				: f.Name.EndsWith("_Container") || group == "" ? null : group + "_Container";
-			if (f.Name == "Problems_TextPrefab")
-				parentName = "Problems_TextContainer";
 			if (f.Name == "View6_FreeSpaceText")
 				parentName = "RightPaneContainer";
 			var parentField = parentName == null ? null : fields.FirstOrDefault(p => p.Name == parentName);

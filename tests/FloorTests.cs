@@ -4,24 +4,20 @@ using BELVONO.Pathfinding;
 using UnityEngine;
 using Xunit;
 
+using static Steps;
+
 public class FloorTests
 {
 	static FloorVisualizer F => FloorVisualizer.instance;
 
-	static void L(params string[] lines)
-	{
-		foreach (var l in lines) Driver.Line(l);
-	}
-
 	/// <summary>A new room of w x d m at step 4 (walls); its outer walls stand on its edges.</summary>
 	static void ToStep4(string w = "4", string d = "3")
 	{
-		EditorScene.Build();
-		L("click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton", "type View2_WidthInputField " + w,
-			"type View2_DepthInputField " + d, "click View2_NextButton", "click View3_NextButton");
+		NewRoom(w, d);
+		Lines("click View3_NextButton");
 	}
 
-	static void Drag(string from, string to) => L("point " + from, "press 0", "point " + to, "release 0");
+	static void Drag(string from, string to) => Lines("point " + from, "press 0", "point " + to, "release 0");
 
 	static NodeType At(float x, float z) => F.grid[(int)(x / F.cellSize), (int)(z / F.cellSize)].type;
 
@@ -50,18 +46,18 @@ public class FloorTests
 		ToStep4();
 		Drag("0 0 2,2", "2,2 0 2,2");
 		Drag("2,2 0 0", "2,2 0 2,2");
-		L("click View4_NextButton", "click View5_ButtonPrefab(Clone)", "click Popup_OkButton", "point 3,3 1 2,95", "press 0", "release 0",
+		Lines("click View4_NextButton", "click View5_ButtonPrefab(Clone)", "click Popup_OkButton", "point 3,3 1 2,95", "press 0", "release 0",
 			"click View5_NextButton", "click View6_NextButton", "click View7_ButtonPrefab(Clone)", "point 1 0 0,8", "press 0", "release 0");
 		Assert.True(Problem(DisabilityProblemEvent.PathToDeskNotFound));
 		Assert.Equal(NodeType.Ocuppied, At(1, 1.5f));
 
 		// The desk editor rebuilds the grid at once: the desk, 1 m wide now, leaves x = 0.45 free.
 		Assert.Equal(NodeType.Obstruction, At(0.45f, 0.8f));
-		L("point 1 0,7 0,8", "press 0", "release 0", "type DeskEditor_DeskWidth 1", "click DeskEditor_CloseEditor");
+		Lines("point 1 0,7 0,8", "press 0", "release 0", "type DeskEditor_DeskWidth 1", "click DeskEditor_CloseEditor");
 		Assert.Equal(NodeType.Free, At(0.45f, 0.8f));
 
 		// Dragging the wall's end handle from z = 0 to z = 1.2 opens a way out.
-		L("click View7_BackButton", "click View6_BackButton", "click View5_BackButton");
+		Lines("click View7_BackButton", "click View6_BackButton", "click View5_BackButton");
 		Drag("2,2 2,5 0", "2,2 0 1,2");
 		Assert.False(Problem(DisabilityProblemEvent.PathToDeskNotFound));
 		Assert.NotEqual((NodeType)0, At(2.2f, 0.6f) & NodeType.Path);
@@ -89,7 +85,7 @@ public class FloorTests
 	public void FreeSpaceGivesTwoSquareMetresAPersonAndTooManyDesksRaiseNotEnoughSurface()
 	{
 		ToStep4("2,1", "3");
-		L("click View4_NextButton", "click View5_NextButton", "click View6_NextButton");
+		Lines("click View4_NextButton", "click View5_NextButton", "click View6_NextButton");
 		// 2.0 x 2.9 = 5.8 m2 of free floor: 2.9 people, rounded down.
 		Assert.Equal("Wolna przestrzeń: 5,80m2\nMaksymalna liczba osób: 2", Views.instance.View6_FreeSpaceText.text);
 		Assert.False(Problem(DisabilityProblemEvent.NotEnoughSurface));
@@ -105,19 +101,19 @@ public class FloorTests
 	public void LayerTogglesChooseWhatTheFloorTextureShows()
 	{
 		ToStep4();
-		L("click View4_NextButton");
+		Lines("click View4_NextButton");
 		var texture = (Texture2D)F.floorRenderer.material.mainTexture;
 		Color free = texture.GetPixel(40, 30);
 		Assert.Equal(Colors.Red, texture.GetPixel(0, 30));
-		L("click Layers_ObstructionsToggle");
+		Lines("click Layers_ObstructionsToggle");
 		Assert.Equal(Color.clear, texture.GetPixel(0, 30));
 		Assert.Equal(free, texture.GetPixel(40, 30));
 
 		// Placing furniture shows all layers.
-		L("click View5_NextButton", "click View6_ButtonPrefab(Clone)");
+		Lines("click View5_NextButton", "click View6_ButtonPrefab(Clone)");
 		Assert.Equal(Colors.Red, texture.GetPixel(0, 30));
 
-		L("key Escape", "click View6_BackButton", "click View5_BackButton", "click View4_BackButton", "click View3_BackButton");
+		Lines("key Escape", "click View6_BackButton", "click View5_BackButton", "click View4_BackButton", "click View3_BackButton");
 		Assert.Empty(F.grid);
 		Assert.False(F.floorRenderer.enabled);
 	}
@@ -126,13 +122,13 @@ public class FloorTests
 	public void RulerMeasuresADragAndHidesWithTheToggle()
 	{
 		ToStep4();
-		L("click Options_RulerToolButton", "point 1 0 1", "press 0", "point 3 0 1,5");
+		Lines("click Options_RulerToolButton", "point 1 0 1", "press 0", "point 3 0 1,5");
 		var ruler = Object.FindObjectOfType<Ruler>();
-		L("click Options_ShowRulersToggle");
+		Lines("click Options_ShowRulersToggle");
 		Assert.False(ruler.gameObject.activeInHierarchy);
-		L("click Options_ShowRulersToggle");
+		Lines("click Options_ShowRulersToggle");
 		Assert.True(ruler.gameObject.activeInHierarchy);
-		L("release 0");
+		Lines("release 0");
 		Assert.Contains("Zmierzony dystans: 2,06m", Driver.Show());
 	}
 }

@@ -6,21 +6,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using static Steps;
+
 public class PropTests
 {
 	static Views V => Views.instance;
 
-	static void L(params string[] lines)
-	{
-		foreach (var l in lines) Driver.Line(l);
-	}
-
 	/// <summary>A new 4 x 4 m room at step 5 (doors and windows).</summary>
 	static void ToStep5()
 	{
-		EditorScene.Build();
-		L("click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton", "type View2_WidthInputField 4",
-			"type View2_DepthInputField 4", "click View2_NextButton", "click View3_NextButton", "click View4_NextButton");
+		NewRoom("4", "4");
+		Lines("click View3_NextButton", "click View4_NextButton");
 	}
 
 	/// <summary>Clicks the i-th template button of a step.</summary>
@@ -33,7 +29,7 @@ public class PropTests
 	static void PlaceDoor(string width, float x = 1)
 	{
 		Pick(V.View5_ButtonContainer, 0);
-		L("type Popup_InputField " + width, "click Popup_OkButton", $"point {x} 1 4", "press 0", "release 0");
+		Lines("type Popup_InputField " + width, "click Popup_OkButton", $"point {x} 1 4", "press 0", "release 0");
 	}
 
 	/// <summary>A room with a 1.2 m door at step 6 (furniture).</summary>
@@ -41,14 +37,12 @@ public class PropTests
 	{
 		ToStep5();
 		PlaceDoor("1,2");
-		L("click View5_NextButton");
+		Lines("click View5_NextButton");
 	}
 
-	static void Place(float x, float z) => L($"point {x} 0 {z}", "press 0", "release 0");
+	static void Place(float x, float z) => Lines($"point {x} 0 {z}", "press 0", "release 0");
 
 	static DisabilityProblemEvent[] Events() => DisabilityProblems.instance.GetCurrentProblems().Select(p => p.displayEvent).ToArray();
-
-	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, $"{expected:F3} != {actual:F3}");
 
 	static Prop Last => Props.instance.spawnedProps.Last();
 
@@ -59,19 +53,19 @@ public class PropTests
 		Assert.Equal(new[] { "door", "window" }, Props.GetPropTemplates().Where(t => t.propType == PropType.Wall).Select(t => t.name));
 		Assert.Equal(3, V.View5_ButtonContainer.childCount);
 		Assert.NotNull(((RawImage)V.View5_ButtonContainer.GetChild(1).GetComponent<Button>().targetGraphic).texture);
-		L("click View5_ButtonPrefab(Clone)");
+		Lines("click View5_ButtonPrefab(Clone)");
 		Assert.Equal("1,2", Popup.instance.Popup_InputField.text);
-		L("type Popup_InputField abc", "click Popup_OkButton");
+		Lines("type Popup_InputField abc", "click Popup_OkButton");
 		Assert.Equal("Wpisano niepoprawną liczbę", Popup.instance.Popup_MessageText.text);
-		L("click Popup_OkButton");
+		Lines("click Popup_OkButton");
 		Assert.Contains(DisabilityProblemEvent.NoDoorFound, Events());
 
 		Pick(V.View5_ButtonContainer, 0);
-		L("click Popup_OkButton", "point 1 1 4");
+		Lines("click Popup_OkButton", "point 1 1 4");
 		var door = Last;
 		Near(new Vector3(1, 0, 3.95f), door.transform.position);
 		Assert.Equal(1.2f, door.width, 3);
-		L("press 0", "release 0");
+		Lines("press 0", "release 0");
 		Assert.False(door.wall.primaryCube.activeSelf);
 		Assert.Contains(door.wall.GetComponentsInChildren<BoxCollider>(), c => Mathf.Abs(c.transform.localScale.y - 0.4f) < 0.01f);
 		Assert.Null(MouseTools.currentMouseTool);
@@ -93,21 +87,21 @@ public class PropTests
 	{
 		ToStep6();
 		Assert.Equal(4, V.View6_ButtonContainer.childCount - 1);
-		L("click View6_ButtonPrefab(Clone)", "point 2,02 0 1,98");
+		Lines("click View6_ButtonPrefab(Clone)", "point 2,02 0 1,98");
 		var wardrobe = Last;
 		Near(new Vector3(2, 0, 2), wardrobe.transform.position);
 		Assert.Equal(new[] { 1.45f, 1.45f, 1.65f, 1.65f }, Object.FindObjectsOfType<Ruler>().Select(r => Mathf.Round(r.distance * 100) / 100).OrderBy(d => d));
-		L("scroll 1", "wait 15");
+		Lines("scroll 1", "wait 15");
 		Assert.Equal(195f, wardrobe.transform.eulerAngles.y, 1);
-		L("press 0", "release 0", "point 2 1 2");
+		Lines("press 0", "release 0", "point 2 1 2");
 		Assert.IsType<MouseToolEditingFloorProps>(MouseTools.currentMouseTool);
 		Assert.Empty(Object.FindObjectsOfType<Ruler>());
 		var outline = Outline.GetOutline(wardrobe.gameObject);
 		Assert.True(outline.enabled);
 		Assert.Equal(Color.white, outline.color);
-		L("press 0", "release 0", "point 1 0 1");
+		Lines("press 0", "release 0", "point 1 0 1");
 		Near(new Vector3(1, 0, 1), wardrobe.transform.position);
-		L("key Escape");
+		Lines("key Escape");
 		Assert.True(wardrobe == null);
 		Assert.DoesNotContain(wardrobe, Props.instance.spawnedProps);
 	}
@@ -116,19 +110,19 @@ public class PropTests
 	public void CollisionAndBlockedClearanceStopThePlacement()
 	{
 		ToStep6();
-		L("click View6_ButtonPrefab(Clone)");
+		Lines("click View6_ButtonPrefab(Clone)");
 		Place(2, 2.5f);
-		L("click View6_ButtonPrefab(Clone)", "point 2,5 0 2,5");
+		Lines("click View6_ButtonPrefab(Clone)", "point 2,5 0 2,5");
 		var second = Last;
 		var outline = Outline.GetOutline(second.gameObject);
 		Assert.Equal((true, Color.red), (outline.enabled, outline.color));
-		L("press 0", "release 0", "point 2 0 1,5");
+		Lines("press 0", "release 0", "point 2 0 1,5");
 		Assert.Same(second, Last);
 		Assert.Equal((true, new Color(1, 0.5f, 0, 1)), (outline.enabled, outline.color));
 		Assert.Contains("Przed szafą musi zostać wolne miejsce.", Driver.Show());
-		L("press 0", "release 0", "wait 60");
+		Lines("press 0", "release 0", "wait 60");
 		Assert.IsType<MouseToolPlacingFloorProps>(MouseTools.currentMouseTool);
-		L("key Escape");
+		Lines("key Escape");
 		Assert.DoesNotContain("Przed szafą", Driver.Show());
 		Assert.True(second == null);
 	}
@@ -143,18 +137,18 @@ public class PropTests
 		Pick(V.View6_ButtonContainer, 2);
 		Place(0.5f, 0.5f);
 		Assert.Equal(new[] { DisabilityProblemEvent.NoDeskFound, DisabilityProblemEvent.ProperChair, DisabilityProblemEvent.DeskLamp }, Events());
-		L("point 0,5 0,25 0,5", "press 0", "release 0", "key Escape");
+		Lines("point 0,5 0,25 0,5", "press 0", "release 0", "key Escape");
 		Assert.DoesNotContain(DisabilityProblemEvent.DeskLamp, Events());
 		Pick(V.View6_ButtonContainer, 3);
 		Place(0.5f, 0.5f);
 		Assert.Contains(DisabilityProblemEvent.DeskLamp, Events());
 
-		L("click View6_NextButton", "click View7_ButtonPrefab(Clone)", "key Escape");
+		Lines("click View6_NextButton", "click View7_ButtonPrefab(Clone)", "key Escape");
 		Assert.Contains(DisabilityProblemEvent.NoDeskFound, Events());
-		L("click View7_ButtonPrefab(Clone)");
+		Lines("click View7_ButtonPrefab(Clone)");
 		Place(2, 2);
 		Assert.Equal(new[] { DisabilityProblemEvent.ProperChair, DisabilityProblemEvent.DeskLamp }, Events());
-		L("point 2 0,75 2", "press 0", "release 0", "click DeskEditor_ChangePositionButton", "scroll 12", "wait 15");
+		Lines("point 2 0,75 2", "press 0", "release 0", "click DeskEditor_ChangePositionButton", "scroll 12", "wait 15");
 		Place(2, 2);
 		Assert.Contains(DisabilityProblemEvent.PointDeskAtDoor, Events());
 	}
@@ -163,21 +157,21 @@ public class PropTests
 	public void DeskEditorRoundTripsSizeAndEachDisability()
 	{
 		ToStep6();
-		L("click View6_NextButton", "click View7_ButtonPrefab(Clone)");
+		Lines("click View6_NextButton", "click View7_ButtonPrefab(Clone)");
 		Place(2, 2);
 		var desk = Last;
-		L("point 2 0,75 2", "press 0", "release 0");
+		Lines("point 2 0,75 2", "press 0", "release 0");
 		Assert.Equal(("1,20", "0,60", 1), (V.DeskEditor_DeskWidth.text, V.DeskEditor_DeskDepth.text, V.DeskEditor_Disability.value));
-		L("type DeskEditor_DeskWidth 1,5", "type DeskEditor_DeskDepth 0,7", "click DeskEditor_CloseEditor");
+		Lines("type DeskEditor_DeskWidth 1,5", "type DeskEditor_DeskDepth 0,7", "click DeskEditor_CloseEditor");
 		Assert.Equal((1.5f, 0.7f), (desk.width, desk.depth));
 		var disabilities = new[] { Disability.None, Disability.Physical, Disability.Sight, Disability.Auditory, Disability.Mental };
 		for (int i = 0; i < disabilities.Length; i++)
 		{
-			L("press 0", "release 0", $"set DeskEditor_Disability {i}", "click DeskEditor_CloseEditor");
+			Lines("press 0", "release 0", $"set DeskEditor_Disability {i}", "click DeskEditor_CloseEditor");
 			Assert.Equal(disabilities[i], desk.disability);
-			L("press 0", "release 0");
+			Lines("press 0", "release 0");
 			Assert.Equal((i, "1,50"), (V.DeskEditor_Disability.value, V.DeskEditor_DeskWidth.text));
-			L("click DeskEditor_CloseEditor");
+			Lines("click DeskEditor_CloseEditor");
 		}
 	}
 
@@ -187,13 +181,13 @@ public class PropTests
 	public void ErrorProblemRefusesStep7ForFiveSeconds()
 	{
 		ToStep5();
-		L("click View5_NextButton", "click View6_NextButton", "click View7_NextButton");
+		Lines("click View5_NextButton", "click View6_NextButton", "click View7_NextButton");
 		Assert.Equal("Biurka", V.CurrentStepText.text);
 		Assert.Equal(new[] { "W pomieszczeniu nie ma drzwi." }, Toasts());
-		L("wait 240");
+		Lines("wait 240");
 		Assert.Empty(Toasts());
 		DisabilityProblems.instance.UnsetEvent(null, DisabilityProblemEvent.NoDoorFound);
-		L("click View7_NextButton");
+		Lines("click View7_NextButton");
 		Assert.Equal("Pozostałe przedmioty", V.CurrentStepText.text);
 	}
 
@@ -205,7 +199,7 @@ public class PropTests
 		Assert.Equal(new[] { ("W pomieszczeniu nie ma drzwi.", Colors.Red) }, Panel());
 		PlaceDoor("1,2");
 		Assert.False(V.Problems_Container.gameObject.activeSelf);
-		L("click View5_NextButton");
+		Lines("click View5_NextButton");
 		Pick(V.View6_ButtonContainer, 1);
 		Place(3.5f, 3);
 		Assert.True(V.Problems_Container.gameObject.activeSelf);
@@ -216,28 +210,28 @@ public class PropTests
 	public void Step9AsksForAHeadsetOrMakesDynamicPropsPickable()
 	{
 		ToStep6();
-		L("click View6_NextButton", "click View7_NextButton");
+		Lines("click View6_NextButton", "click View7_NextButton");
 		Assert.Equal(2, V.View8_ButtonContainer.childCount);
-		L("click View8_ButtonPrefab(Clone)");
+		Lines("click View8_ButtonPrefab(Clone)");
 		Place(2, 2);
 		var box = Last;
 		var output = new StringWriter();
 		var console = System.Console.Out;
 		System.Console.SetOut(output);
-		L("click View8_NextButton");
+		Lines("click View8_NextButton");
 		Assert.Equal(V.noHeadsetDetectedMessage, Popup.instance.Popup_MessageText.text);
-		L("click Popup_YesButton");
+		Lines("click Popup_YesButton");
 		System.Console.SetOut(console);
 		Assert.Contains("OpenURL: " + V.downloadSteamvrUrl, output.ToString());
 		Assert.Equal(V.afterInstallingMessage, Popup.instance.Popup_MessageText.text);
 
-		L("click Popup_OkButton", "xr on", "click View8_NextButton");
+		Lines("click Popup_OkButton", "xr on", "click View8_NextButton");
 		Assert.False(V.RightPaneContainer.gameObject.activeSelf || CameraController.instance.cam.gameObject.activeSelf);
 		Assert.True(box.GetComponent<BELVONO.Interaction.Pickable>().enabled);
 		Assert.False(box.GetComponent<Rigidbody>().isKinematic);
 		var at = box.transform.position;
 		box.transform.position += Vector3.up;
-		L("click View9_BackButton");
+		Lines("click View9_BackButton");
 		Assert.False(box.GetComponent<BELVONO.Interaction.Pickable>().enabled);
 		Assert.True(box.GetComponent<Rigidbody>().isKinematic);
 		Near(at, box.transform.position);
@@ -256,9 +250,9 @@ public class PropTests
 		EditorScene.Build();
 		var text = Path.GetTempFileName();
 		var plane = Object.FindObjectOfType<BackgroundImage>().targetRenderer;
-		L("click BackgroundImage_OpenButton", "file " + text, "click BackgroundImage_SelectButton");
+		Lines("click BackgroundImage_OpenButton", "file " + text, "click BackgroundImage_SelectButton");
 		Assert.Equal("Nie udało się wczytać tekstury z pliku.", Popup.instance.Popup_MessageText.text);
-		L("click Popup_OkButton", "file " + Png(), "click BackgroundImage_SelectButton", "type BackgroundImage_Scale 2,5", "click BackgroundImage_ApplyButton");
+		Lines("click Popup_OkButton", "file " + Png(), "click BackgroundImage_SelectButton", "type BackgroundImage_Scale 2,5", "click BackgroundImage_ApplyButton");
 		Assert.Equal(1280, plane.sharedMaterial.mainTexture.width);
 		Near(new Vector3(2.5f, 1.40625f, 2.5f), plane.transform.localScale);
 		Assert.True(plane.enabled);
@@ -312,7 +306,7 @@ public class PropTests
 		EditorScene.Build();
 		var text = Path.GetTempFileName();
 		File.WriteAllText(text, "zawartość pliku");
-		L("file " + text, "click CanvasSampleOpenFileText", "file " + Png(), "click CanvasSampleOpenFileImage");
+		Lines("file " + text, "click CanvasSampleOpenFileText", "file " + Png(), "click CanvasSampleOpenFileImage");
 		Assert.Equal("zawartość pliku", Driver.Find<Text>("CanvasSampleOpenFileText_Output").text);
 		Assert.Equal(720, Driver.Find<RawImage>("CanvasSampleOpenFileImage_Output").texture.height);
 	}

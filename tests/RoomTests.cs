@@ -4,31 +4,24 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+using static Steps;
+
 public class RoomTests
 {
-	static void Lines(params string[] lines)
-	{
-		foreach (var line in lines) Driver.Line(line);
-	}
-
 	/// <summary>A fresh scene with an empty save folder, then a new 4.5 x 3.5 m room "Sala" at step 3.</summary>
-	static void NewRoom()
+	static void FreshRoom()
 	{
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		EditorScene.Build();
-		Lines("click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton",
-			"type View2_WidthInputField 4,5", "type View2_DepthInputField 3.5", "click View2_NextButton");
+		NewRoom("4,5", "3.5");
 	}
 
 	static Wall[] Walls() => Room.instance.GetComponentsInChildren<Wall>();
 	static string Step() => Views.instance.CurrentStepText.text;
 
-	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, $"{expected} != {actual}");
-
 	[Fact]
 	public void NewRoomHasFloorOuterWallsAndGrid()
 	{
-		NewRoom();
+		FreshRoom();
 		Assert.Equal("Kolory ścian i podłogi", Step());
 		Assert.Equal(new Vector3(4.5f, 2.5f, 3.5f), Room.instance.dimensions);
 		Assert.Equal(new[] { 0f, 4.5f }, Walls().SelectMany(w => new[] { w.pointA.x, w.pointB.x }).Distinct().OrderBy(x => x));
@@ -54,7 +47,7 @@ public class RoomTests
 	[Fact]
 	public void SlidersColourWallsAndFloor()
 	{
-		NewRoom();
+		FreshRoom();
 		Lines("set View3_WallsColorSlider 0,5", "set View3_WallsSaturationSlider 0,8", "set View3_WallsBrightnessSlider 0,6", "set View3_FloorColorSlider 0,1");
 		Near((Vector4)Color.HSVToRGB(0.5f, 0.8f, 0.6f), (Vector4)Materials.Walls.color);
 		Near((Vector4)Color.HSVToRGB(0.5f, 1f, 0.6f), (Vector4)Views.instance.View3_WallsSaturationSliderBackground.color);
@@ -67,7 +60,7 @@ public class RoomTests
 	[Fact]
 	public void WallDrawnByPressDragReleaseAndReshapedByHandle()
 	{
-		NewRoom();
+		FreshRoom();
 		Lines("click View3_NextButton", "point 1.04 0 0.96", "press 0", "point 3 0 1", "release 0");
 		var wall = Walls().Single(w => w.pointA == new Vector3(1, 0, 1));
 		Near(new Vector3(3, 0, 1), wall.pointB);
@@ -86,7 +79,7 @@ public class RoomTests
 	[Fact]
 	public void DxfLinesAndClosedPolylineBecomeWalls()
 	{
-		NewRoom();
+		FreshRoom();
 		string path = Path.Combine(Application.persistentDataPath, "plan.dxf");
 		File.WriteAllText(path, string.Join("\n", "0", "SECTION", "2", "ENTITIES", "0", "LINE", "10", "500", "20", "500", "11", "1500", "21", "2500",
 			"0", "LWPOLYLINE", "90", "3", "70", "1", "10", "2000", "20", "1000", "10", "3000", "20", "1000", "10", "3000", "20", "3000", "0", "ENDSEC", "0", "EOF"));
@@ -103,7 +96,7 @@ public class RoomTests
 	[Fact]
 	public void SavedRoomLoadsIntoAFreshScene()
 	{
-		NewRoom();
+		FreshRoom();
 		Lines("set View3_WallsColorSlider 0,3", "set View3_FloorColorSlider 0,7", "click View3_NextButton",
 			"point 1 0 1", "press 0", "point 1 0 3", "release 0",
 			"click View4_NextButton", "click View5_ButtonPrefab(Clone)", "click Popup_OkButton", "point 2 1 0", "press 0", "release 0",
@@ -146,7 +139,7 @@ public class RoomTests
 	[Fact]
 	public void BackDestroysTheRoom()
 	{
-		NewRoom();
+		FreshRoom();
 		Lines("click View3_BackButton");
 		Assert.Equal("Wybierz pomieszczenie", Step());
 		Assert.Equal(0, Room.instance.transform.childCount);
@@ -159,7 +152,7 @@ public class RoomTests
 	[Fact]
 	public void CameraFitsTheRoomAndZoomsWhileScrollIsSet()
 	{
-		NewRoom();
+		FreshRoom();
 		Lines("click View3_NextButton");
 		var cam = CameraController.instance.cam;
 		Near(Vector3.down, cam.transform.forward);

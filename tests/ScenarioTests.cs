@@ -8,6 +8,8 @@ using BELVONO.Teleporting;
 using UnityEngine;
 using Xunit;
 
+using static Steps;
+
 public class ScenarioTests
 {
 	/// <summary>The training scene with only the named tasks left in its runner; no frame has run yet.</summary>
@@ -22,11 +24,6 @@ public class ScenarioTests
 
 	static Task Get(string name) => Driver.Find<Task>(name);
 
-	static void Lines(params string[] lines)
-	{
-		foreach (var line in lines)
-			Driver.Line(line);
-	}
 
 	[Fact]
 	public void RunnerRunsTasksInOrderAndEmptyAndTimerTasksDriveTheirAddOns()

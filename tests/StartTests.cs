@@ -12,9 +12,8 @@ public class StartTests
 	{
 		EditorScene.Build();
 		Assert.Contains("Wybierz pomieszczenie", Driver.Show());
-		foreach (var line in new[] { "click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton",
-			"type View2_WidthInputField 4,5", "type View2_DepthInputField 3", "click View2_NextButton" })
-			Driver.Line(line);
+		Steps.Lines("click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton",
+			"type View2_WidthInputField 4,5", "type View2_DepthInputField 3", "click View2_NextButton");
 		Assert.Contains("Kolory ścian i podłogi", Driver.Show());
 		Assert.Equal(new Vector3(4.5f, 2.5f, 3f), Room.instance.dimensions);
 		Assert.Equal("Sala", Room.instance.roomName);
