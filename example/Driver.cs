@@ -26,12 +26,6 @@ public static class Driver
 		return all.Where(g => g.activeInHierarchy).Skip(n - 1).FirstOrDefault() ?? all.FirstOrDefault();
 	}
 
-	public static T Find<T>(string name)
-	{
-		var go = FindObject(name);
-		return go == null ? default(T) : go.GetComponent<T>();
-	}
-
 	/// <summary>The texts of the active Text components, one a line: what the screen says.</summary>
 	public static string Show()
 	{
@@ -122,11 +116,24 @@ public static class Driver
 		var button = go.GetComponent<Button>();
 		var toggle = go.GetComponent<Toggle>();
 		if (button != null && button.interactable)
-			button.onClick.Invoke();
+			Send(button.onClick.Invoke);
 		else if (toggle != null && toggle.interactable)
-			toggle.isOn = !toggle.isOn;
+			Send(() => toggle.isOn = !toggle.isOn);
 		foreach (var handler in go.GetComponents<IPointerDownHandler>())
-			handler.OnPointerDown(new PointerEventData(EventSystem.current) { position = Input.mousePosition });
+			Send(() => handler.OnPointerDown(new PointerEventData(EventSystem.current) { position = Input.mousePosition }));
+	}
+
+	/// <summary>Runs a control's listeners as the event system does: an exception they throw is logged and the frames run on.</summary>
+	static void Send(System.Action listeners)
+	{
+		try
+		{
+			listeners();
+		}
+		catch (System.Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 
 	static void Set(string name, string value)
@@ -135,9 +142,15 @@ public static class Driver
 		var slider = go == null ? null : go.GetComponent<Slider>();
 		var dropdown = go == null ? null : go.GetComponent<Dropdown>();
 		if (slider != null)
-			slider.value = Number(value);
+		{
+			float number = Number(value);
+			Send(() => slider.value = number);
+		}
 		else if (dropdown != null)
-			dropdown.value = int.Parse(value);
+		{
+			int index = int.Parse(value);
+			Send(() => dropdown.value = index);
+		}
 		else
 			throw new MissingControlException(name);
 	}

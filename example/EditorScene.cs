@@ -100,6 +100,7 @@ public static class EditorScene
 			.Select(o => new Dropdown.OptionData(o)).ToList();
 		views.Layers_ObstructionsToggle.isOn = views.Layers_OccupiedToggle.isOn = views.Layers_PathToggle.isOn = true;
 		views.Options_ShowRulersToggle.isOn = true;
+		views.SaveRoomButton.gameObject.SetActive(false);
 	}
 
 	static T Add<T>(string name, Transform parent = null, bool ui = false) where T : Component
@@ -133,12 +134,13 @@ public static class EditorScene
 			area.size = new Vector3(size.x, 0.1f, areaDepth);
 			area.type = PropAreaType.Occupied;
 			area.message = areaMessage;
-			area.transform.localPosition = new Vector3(0, 0.06f, -(size.z + areaDepth) / 2 - 0.01f);
+			area.transform.localPosition = new Vector3(0, 0.06f, (size.z + areaDepth) / 2 + 0.01f);
 			area.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
 			var box = area.gameObject.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = area.size;
 		}
+		prefab.AddComponent<Prop>();
 		prefab.SetActive(false);
 		var template = ScriptableObject.CreateInstance<PropTemplate>();
 		template.name = id;
@@ -262,11 +264,12 @@ public static class EditorScene
 		background.scale = Add<InputField>("BackgroundImage_Scale", background.window, true);
 		background.scale.text = "1";
 		background.window.gameObject.SetActive(false);
-		var plane = GameObject.CreatePrimitive(PrimitiveType.Plane);
-		plane.name = "BackgroundImage_Plane";
-		Object.DestroyImmediate(plane.GetComponent<Collider>());
-		plane.transform.position = new Vector3(0, -0.2f, 0);
-		background.targetRenderer = plane.GetComponent<Renderer>();
+		var quad = GameObject.CreatePrimitive(PrimitiveType.Quad);
+		quad.name = "BackgroundImage_Quad";
+		Object.DestroyImmediate(quad.GetComponent<Collider>());
+		// Lying face up just above the floor, under the floor grid: the image's height runs along Z.
+		quad.transform.SetPositionAndRotation(new Vector3(0, 0.002f, 0), Quaternion.Euler(90, 0, 0));
+		background.targetRenderer = quad.GetComponent<Renderer>();
 		background.targetRenderer.sharedMaterial = Material("Background", Color.white);
 		background.targetRenderer.enabled = false;
 

@@ -49,9 +49,7 @@ public static class ScenarioScene
 
 	static ParticleSystem Effect(string name, Transform parent)
 	{
-		var effect = New(name, parent).AddComponent<ParticleSystem>();
-		effect.Stop();
-		return effect;
+		return New(name, parent).AddComponent<ParticleSystem>();
 	}
 
 	public static void Build()

@@ -1,6 +1,8 @@
-// Host for coroutines of plain classes (Timer); created on first use.
 using UnityEngine;
 
+/// <summary>
+/// Host for coroutines of plain classes (Timer); created on first use.
+/// </summary>
 public class CoroutineRunner : MonoBehaviour
 {
     static CoroutineRunner instance;

@@ -1,7 +1,5 @@
-// Disabilities and the events and severities of the disability checks and hints.
-
 /// <summary>
-/// Flags in the desk editor's dropdown order: index i is 1 << i.
+/// Disabilities as flags, in the desk editor's dropdown order: index i is 1 << i.
 /// </summary>
 [System.Flags]
 public enum Disability : int

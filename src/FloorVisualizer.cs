@@ -59,7 +59,8 @@ public class FloorVisualizer : Singleton<FloorVisualizer>
 
     /// <summary>
     /// Marks every cell at once from the colliders standing on it (ignoredProp's are left out),
-    /// then queues each desk for a physically disabled person to PropPathUpdater and starts it.
+    /// then queues each desk for a physically disabled person to PropPathUpdater and starts it; other
+    /// desks need no path.
     /// </summary>
     public void UpdateGridAndPaths(Prop ignoredProp = null)
     {
@@ -70,7 +71,7 @@ public class FloorVisualizer : Singleton<FloorVisualizer>
         {
             if(!collider.enabled || (ignoredProp != null && collider.transform.IsChildOf(ignoredProp.transform))) continue;
             PropArea area = collider.GetComponent<PropArea>();
-            NodeType type = collider.isTrigger ? (area != null && area.type == PropAreaType.Occupied ? NodeType.Ocuppied : NodeType.Free)
+            NodeType type = collider.isTrigger ? (area != null ? NodeType.Ocuppied : NodeType.Free)
                 : (Obstructs(collider) ? NodeType.Obstruction : NodeType.Free);
             if(type == NodeType.Free) continue;
 
@@ -94,10 +95,9 @@ public class FloorVisualizer : Singleton<FloorVisualizer>
 
         foreach(Prop prop in Props.instance.spawnedProps)
         {
-            if(prop.propTemplate.specialPropType == SpecialPropType.Desk && prop.disability == Disability.Physical)
-            {
-                PropPathUpdater.instance.EnqueueProp(prop);
-            }
+            if(prop.propTemplate.specialPropType != SpecialPropType.Desk) continue;
+            if(prop.disability == Disability.Physical) PropPathUpdater.instance.EnqueueProp(prop);
+            else DisabilityProblems.instance.UnsetEvent(prop, DisabilityProblemEvent.PathToDeskNotFound);
         }
         PropPathUpdater.instance.Begin();
     }

@@ -65,9 +65,9 @@ public class MouseToolPlacingFloorProps : MouseTool
         if(spawnedProp)
 		{
             Props.DestroyProp(spawnedProp);
+            FloorVisualizer.instance.UpdateGridAndPaths(spawnedProp);
             Views.instance.PropPlacedOrRemoved(spawnedProp, true);
             spawnedProp = null;
-            FloorVisualizer.instance.UpdateGridAndPaths(null);
 		}
 
         fwdRuler.Destroy();

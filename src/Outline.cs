@@ -1,8 +1,10 @@
-// Highlight drawn around an object's renderers in one colour while the component is enabled.
 using UnityEngine;
 
 namespace BELVONO.ErgoON.Edytor
 {
+    /// <summary>
+    /// Highlight drawn around an object's renderers in one colour while the component is enabled.
+    /// </summary>
     public class Outline : MonoBehaviour
     {
         public Color color = Color.white;

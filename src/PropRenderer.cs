@@ -1,6 +1,8 @@
-// Thumbnails of prop templates for the editor's buttons.
 using UnityEngine;
 
+/// <summary>
+/// Thumbnails of prop templates for the editor's buttons.
+/// </summary>
 public static class PropRenderer
 {
     const int size = 128;

@@ -1,4 +1,3 @@
-// Prop asset: what a prop is, its art and its size. Also the prop kind enums.
 using UnityEngine;
 
 public enum PropType

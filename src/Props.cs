@@ -1,11 +1,11 @@
-// The room's props: the templates on offer and the props spawned from them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Spawned props are children of this object. Their transforms can be saved and restored around
-/// the interaction step, where dynamic props become pickable.
+/// The room's props: the templates on offer and the props spawned from them. Spawned props are
+/// children of this object. Their transforms can be saved and restored around the interaction
+/// step, where dynamic props become pickable.
 /// </summary>
 public class Props : Singleton<Props>
 {
@@ -23,7 +23,6 @@ public class Props : Singleton<Props>
     {
         GameObject go = Instantiate(template.prefab, instance.transform);
         Prop prop = go.GetComponent<Prop>();
-        if(prop == null) prop = go.AddComponent<Prop>();
         prop.propTemplate = template;
 
         instance.spawnedProps.Add(prop);

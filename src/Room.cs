@@ -46,7 +46,7 @@ public class Room : Singleton<Room>
 	}
 
 	/// <summary>
-	/// Destroys the floor, the walls and the spawned props.
+	/// Destroys the floor, the walls and the spawned props; the room's name goes with them.
 	/// </summary>
 	public void DestroyRoom()
 	{
@@ -58,6 +58,7 @@ public class Room : Singleton<Room>
 		}
 
 		dimensions = Vector3.zero;
+		roomName = null;
 	}
 
 	/// <summary>
@@ -131,8 +132,6 @@ public class Room : Singleton<Room>
 				JoinToWall(prop);
 			}
 		}
-
-		FloorVisualizer.instance.GenerateGrid(dimensions.x, dimensions.z);
 	}
 
 	/// <summary>

@@ -1,8 +1,10 @@
-// Full-screen overlay that darkens the view behind a message.
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Full-screen overlay that darkens the view behind a message.
+/// </summary>
 public class ScreenFade : Singleton<ScreenFade>
 {
     public Image image;

@@ -1,10 +1,10 @@
-// Short on-screen messages: each one is a copy of the scene's message prefab that goes away after its time.
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The scene's Toast2D holds the message prefab; DisplayMessage puts a copy under it and returns
-/// that message's own Toast2D. A negative duration keeps the message until Hide.
+/// Short on-screen messages, each gone after its duration. The scene's Toast2D holds the message
+/// prefab; DisplayMessage puts a copy under it and returns that message's own Toast2D. A negative
+/// duration keeps the message until Hide.
 /// </summary>
 public class Toast2D : Singleton<Toast2D>
 {

@@ -326,11 +326,13 @@ public class Views : Singleton<Views>
 	}
 
 	/// <summary>
-	/// Re-evaluates desk, chair and per-prop events. With no arguments, only the room-wide desk and
-	/// chair checks run.
+	/// Re-evaluates desk, chair and per-prop events and the free floor surface. With no arguments,
+	/// only the room-wide desk, chair and surface checks run.
 	/// </summary>
 	public void PropPlacedOrRemoved(Prop prop = null, bool removed = false)
 	{
+		FloorSurfaceUpdated();
+
 		if (Props.GetSpawnedPropBySpecialType(SpecialPropType.Desk) == null)
 		{
 			Singleton<DisabilityProblems>.instance.SetEvent(null, DisabilityProblemEvent.NoDeskFound);

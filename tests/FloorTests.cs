@@ -47,17 +47,21 @@ public class FloorTests
 		Drag("0 0 2,2", "2,2 0 2,2");
 		Drag("2,2 0 0", "2,2 0 2,2");
 		Lines("click View4_NextButton", "click View5_ButtonPrefab(Clone)", "click Popup_OkButton", "point 3,3 1 2,95", "press 0", "release 0",
-			"click View5_NextButton", "click View6_NextButton", "click View7_ButtonPrefab(Clone)", "point 1 0 0,8", "press 0", "release 0");
+			"click View5_NextButton", "click View6_NextButton", "click View7_ButtonPrefab(Clone)", "point 1 0 1,5", "press 0", "release 0");
 		Assert.True(Problem(DisabilityProblemEvent.PathToDeskNotFound));
-		Assert.Equal(NodeType.Ocuppied, At(1, 1.5f));
+		Assert.Equal(NodeType.Ocuppied, At(1, 0.8f));
 
 		// The desk editor rebuilds the grid at once: the desk, 1 m wide now, leaves x = 0.45 free.
-		Assert.Equal(NodeType.Obstruction, At(0.45f, 0.8f));
-		Lines("point 1 0,7 0,8", "press 0", "release 0", "type DeskEditor_DeskWidth 1", "click DeskEditor_CloseEditor");
-		Assert.Equal(NodeType.Free, At(0.45f, 0.8f));
+		Assert.Equal(NodeType.Obstruction, At(0.45f, 1.5f));
+		Lines("point 1 0,7 1,5", "press 0", "release 0", "type DeskEditor_DeskWidth 1", "click DeskEditor_CloseEditor");
+		Assert.Equal(NodeType.Free, At(0.45f, 1.5f));
+
+		// A desk for another disability needs no path.
+		Lines("press 0", "release 0", "set DeskEditor_Disability 2", "click DeskEditor_CloseEditor");
+		Assert.False(Problem(DisabilityProblemEvent.PathToDeskNotFound));
 
 		// Dragging the wall's end handle from z = 0 to z = 1.2 opens a way out.
-		Lines("click View7_BackButton", "click View6_BackButton", "click View5_BackButton");
+		Lines("press 0", "release 0", "set DeskEditor_Disability 1", "click DeskEditor_CloseEditor", "click View7_BackButton", "click View6_BackButton", "click View5_BackButton");
 		Drag("2,2 2,5 0", "2,2 0 1,2");
 		Assert.False(Problem(DisabilityProblemEvent.PathToDeskNotFound));
 		Assert.NotEqual((NodeType)0, At(2.2f, 0.6f) & NodeType.Path);
@@ -82,19 +86,19 @@ public class FloorTests
 	}
 
 	[Fact]
-	public void FreeSpaceGivesTwoSquareMetresAPersonAndTooManyDesksRaiseNotEnoughSurface()
+	public void FreeSpaceFollowsTheDesksAndTooManyRaiseNotEnoughSurface()
 	{
-		ToStep4("2,1", "3");
+		ToStep4("3", "4");
+		string Text() => Views.instance.View6_FreeSpaceText.text;
 		Lines("click View4_NextButton", "click View5_NextButton", "click View6_NextButton");
-		// 2.0 x 2.9 = 5.8 m2 of free floor: 2.9 people, rounded down.
-		Assert.Equal("Wolna przestrzeń: 5,80m2\nMaksymalna liczba osób: 2", Views.instance.View6_FreeSpaceText.text);
-		Assert.False(Problem(DisabilityProblemEvent.NotEnoughSurface));
-
-		// Three desks outside the room leave the free area as it is.
-		var desk = Props.GetPropTemplates().First(t => t.specialPropType == SpecialPropType.Desk);
-		for (int i = 0; i < 3; i++) Props.SpawnProp(desk).transform.position = new Vector3(10, 0, 2 * i);
-		Views.instance.FloorSurfaceUpdated();
+		foreach (var at in new[] { "0,75 0 3,3", "2,25 0 3,3", "0,75 0 1,5", "2,25 0 1,5" })
+			Lines("click View7_ButtonPrefab(Clone)", "point " + at, "press 0", "release 0");
+		Assert.Equal("Wolna przestrzeń: 4,35m2\nMaksymalna liczba osób: 2", Text());
 		Assert.True(Problem(DisabilityProblemEvent.NotEnoughSurface));
+
+		Lines("point 2,25 0,7 1,5", "press 0", "release 0", "click DeskEditor_ChangePositionButton", "key Escape");
+		Assert.Equal("Wolna przestrzeń: 6,09m2\nMaksymalna liczba osób: 3", Text());
+		Assert.False(Problem(DisabilityProblemEvent.NotEnoughSurface));
 	}
 
 	[Fact]

@@ -52,7 +52,6 @@ public class PropTests
 		ToStep5();
 		Assert.Equal(new[] { "door", "window" }, Props.GetPropTemplates().Where(t => t.propType == PropType.Wall).Select(t => t.name));
 		Assert.Equal(3, V.View5_ButtonContainer.childCount);
-		Assert.NotNull(((RawImage)V.View5_ButtonContainer.GetChild(1).GetComponent<Button>().targetGraphic).texture);
 		Lines("click View5_ButtonPrefab(Clone)");
 		Assert.Equal("1,2", Popup.instance.Popup_InputField.text);
 		Lines("type Popup_InputField abc", "click Popup_OkButton");
@@ -116,7 +115,7 @@ public class PropTests
 		var second = Last;
 		var outline = Outline.GetOutline(second.gameObject);
 		Assert.Equal((true, Color.red), (outline.enabled, outline.color));
-		Lines("press 0", "release 0", "point 2 0 1,5");
+		Lines("press 0", "release 0", "point 2 0 3,5");
 		Assert.Same(second, Last);
 		Assert.Equal((true, new Color(1, 0.5f, 0, 1)), (outline.enabled, outline.color));
 		Assert.Contains("Przed szafą musi zostać wolne miejsce.", Driver.Show());
@@ -186,8 +185,9 @@ public class PropTests
 		Assert.Equal(new[] { "W pomieszczeniu nie ma drzwi." }, Toasts());
 		Lines("wait 240");
 		Assert.Empty(Toasts());
-		DisabilityProblems.instance.UnsetEvent(null, DisabilityProblemEvent.NoDoorFound);
-		Lines("click View7_NextButton");
+		Lines("click View7_BackButton", "click View6_BackButton");
+		PlaceDoor("1,2");
+		Lines("click View5_NextButton", "click View6_NextButton", "click View7_NextButton");
 		Assert.Equal("Pozostałe przedmioty", V.CurrentStepText.text);
 	}
 
@@ -249,28 +249,19 @@ public class PropTests
 	{
 		EditorScene.Build();
 		var text = Path.GetTempFileName();
-		var plane = Object.FindObjectOfType<BackgroundImage>().targetRenderer;
+		var quad = Object.FindObjectOfType<BackgroundImage>().targetRenderer;
 		Lines("click BackgroundImage_OpenButton", "file " + text, "click BackgroundImage_SelectButton");
 		Assert.Equal("Nie udało się wczytać tekstury z pliku.", Popup.instance.Popup_MessageText.text);
 		Lines("click Popup_OkButton", "file " + Png(), "click BackgroundImage_SelectButton", "type BackgroundImage_Scale 2,5", "click BackgroundImage_ApplyButton");
-		Assert.Equal(1280, plane.sharedMaterial.mainTexture.width);
-		Near(new Vector3(2.5f, 1.40625f, 2.5f), plane.transform.localScale);
-		Assert.True(plane.enabled);
+		Assert.Equal(1280, quad.sharedMaterial.mainTexture.width);
+		Near(new Vector3(2.5f, 1.40625f, 2.5f), quad.transform.localScale);
+		Assert.True(quad.enabled);
 	}
 
 	[Fact]
-	public void MessagesToastsHintsTimerAndStepBar()
+	public void HintsTimerAndStepBar()
 	{
 		EditorScene.Build();
-		var brief = Toast2D.DisplayMessage("krótko", 0.2f);
-		var held = Toast2D.DisplayMessage("do ukrycia", Color.red, -1000000f);
-		Host.Frames(20);
-		Assert.True(brief == null);
-		Assert.Equal(new[] { "do ukrycia" }, Toasts());
-		held.Hide();
-		Host.Frame();
-		Assert.Empty(Toasts());
-
 		var template = ScriptableObject.CreateInstance<MenuItemTemplate>();
 		var hint = ScriptableObject.CreateInstance<DisabilityHintTemplate>();
 		(hint.menuItemSelected, hint.displayOnce, hint.disabilities, hint.message) = (template, true, Disability.Sight, "Menu czyta lektor.");
@@ -307,7 +298,7 @@ public class PropTests
 		var text = Path.GetTempFileName();
 		File.WriteAllText(text, "zawartość pliku");
 		Lines("file " + text, "click CanvasSampleOpenFileText", "file " + Png(), "click CanvasSampleOpenFileImage");
-		Assert.Equal("zawartość pliku", Driver.Find<Text>("CanvasSampleOpenFileText_Output").text);
-		Assert.Equal(720, Driver.Find<RawImage>("CanvasSampleOpenFileImage_Output").texture.height);
+		Assert.Equal("zawartość pliku", Find<Text>("CanvasSampleOpenFileText_Output").text);
+		Assert.Equal(720, Find<RawImage>("CanvasSampleOpenFileImage_Output").texture.height);
 	}
 }

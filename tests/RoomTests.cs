@@ -137,15 +137,19 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void BackDestroysTheRoom()
+	public void BackDestroysTheRoomAndItsName()
 	{
 		FreshRoom();
-		Lines("click View3_BackButton");
+		Lines("click SaveRoomButton", "click Popup_OkButton", "click View3_BackButton");
 		Assert.Equal("Wybierz pomieszczenie", Step());
 		Assert.Equal(0, Room.instance.transform.childCount);
 		Assert.Empty(FloorVisualizer.instance.grid);
 		Assert.Null(MouseTools.defaultMouseTool);
-		Lines("click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton", "click View2_BackButton");
+
+		// Saving without a room writes over no file.
+		Lines("click View0_CreateNewRoomButton", "type Popup_InputField Inna", "click Popup_OkButton", "click SaveRoomButton");
+		Assert.Equal(4.5f, Room.instance.ListRooms().Single().dimensions.x);
+		Lines("click View2_BackButton");
 		Assert.Equal("Wybierz pomieszczenie", Step());
 	}
 

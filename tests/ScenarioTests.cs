@@ -17,12 +17,12 @@ public class ScenarioTests
 	{
 		ScenarioScene.Build();
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		var runner = Driver.Find<ScenarioRunner>("ScenarioRunner");
+		var runner = Find<ScenarioRunner>("ScenarioRunner");
 		runner.tasks.RemoveAll(t => !tasks.Contains(t.name));
 		return runner;
 	}
 
-	static Task Get(string name) => Driver.Find<Task>(name);
+	static Task Get(string name) => Find<Task>(name);
 
 
 	[Fact]
@@ -37,7 +37,7 @@ public class ScenarioTests
 		Assert.InRange(wait.Progress, 0.2f, 0.35f);
 		Assert.Equal(new Vector3(0, 1.6f, 0), wait.transform.position);
 		Assert.True(wait.GetComponentInChildren<ParticleSystem>().isPlaying);
-		var animation = Driver.Find<SimpleAnimation>("Cabinet");
+		var animation = Find<SimpleAnimation>("Cabinet");
 		Assert.True(animation.isPlaying);
 		Assert.Equal(1f, animation.GetStates().First().speed);
 
@@ -62,8 +62,8 @@ public class ScenarioTests
 		screw.ForceCompleteProcess(false);
 		screw.ForceCompleteProcess(true);
 		Lines("wait 1");
-		Assert.NotNull(Driver.Find<Tool>("Screwdriver"));
-		Assert.False(Driver.Find<Rigidbody>("PanelCover").isKinematic);
+		Assert.NotNull(Find<Tool>("Screwdriver"));
+		Assert.False(Find<Rigidbody>("PanelCover").isKinematic);
 		Assert.Equal(new[] { true, false }, runner.Raports.Select(r => r.CompletedCorrectly));
 	}
 
@@ -82,7 +82,7 @@ public class ScenarioTests
 
 		Lines("node Head 2 1.6 0");
 		Assert.InRange(task.Progress, 0.5f, 0.7f);
-		Assert.InRange(Driver.Find<UnityEngine.UI.Image>("InterestPointIcon_Progress").fillAmount, 0.5f, 0.7f);
+		Assert.InRange(Find<UnityEngine.UI.Image>("InterestPointIcon_Progress").fillAmount, 0.5f, 0.7f);
 		Lines("node Head 0 1.6 0", "wait 60");
 		Assert.Equal(0f, task.Progress);
 
@@ -130,7 +130,7 @@ public class ScenarioTests
 		Scene("ScrewPanel");
 		var task = Get("ScrewPanel");
 		EditorScene.Set(task, "removeToolOnComplete", true);
-		var tool = Driver.Find<Tool>("Screwdriver");
+		var tool = Find<Tool>("Screwdriver");
 		Lines("node Head 0 1.6 0", "node RightHand 0.5 1.0 2.3");
 		Assert.False(task.IsCompleted);
 		Assert.Single(ToolsManager.Instance.AllTools);
@@ -138,9 +138,9 @@ public class ScenarioTests
 		Lines("node RightHand 0.5 1.0 2.6");
 		Assert.True(task.IsCompleted);
 		Assert.True(tool.IsUsed);
-		Assert.Null(Driver.Find<Tool>("Screwdriver"));
+		Assert.Null(Find<Tool>("Screwdriver"));
 		Assert.Empty(ToolsManager.Instance.AllTools);
-		Assert.False(Driver.Find<Rigidbody>("PanelCover").isKinematic);
+		Assert.False(Find<Rigidbody>("PanelCover").isKinematic);
 	}
 
 	[Fact]
@@ -159,12 +159,12 @@ public class ScenarioTests
 		Scene("StoreScrewdriver");
 		Lines("node Head 0 1.6 0");
 		Assert.False(Get("StoreScrewdriver").IsCompleted);
-		var spot = Driver.Find<ToolSnapSpot>("ToolSlot");
+		var spot = Find<ToolSnapSpot>("ToolSlot");
 		Assert.False(spot.Occupied);
 
 		Lines("node RightHand -0.5 1.0 2.4");
 		Assert.True(Get("StoreScrewdriver").IsCompleted);
-		Assert.Same(Driver.Find<Tool>("Screwdriver"), spot.SnappedTool);
+		Assert.Same(Find<Tool>("Screwdriver"), spot.SnappedTool);
 		Assert.Null(Driver.FindObject("SlotOutline"));
 		Lines("node RightHand 0 1.0 2.4");
 		Assert.False(spot.Occupied);
@@ -176,7 +176,7 @@ public class ScenarioTests
 	public void SimulationEventTaskCompletesWhenItsTriggersFireAsTheBehaviourAsks(EventTriggerBehaviourType type)
 	{
 		Scene("RaiseAlarm");
-		EditorScene.Set(Driver.Find<TriggerSimulationEvent>("RaiseAlarm"), "behaviourType", type);
+		EditorScene.Set(Find<TriggerSimulationEvent>("RaiseAlarm"), "behaviourType", type);
 		Lines("node Head 0 1.6 0", "node RightHand -0.5 1.4 2.6", "node RightHand 0 1.0 2.4");
 		Assert.Equal(type == EventTriggerBehaviourType.AnyTrigger, Get("RaiseAlarm").IsCompleted);
 		Lines("key Space");
@@ -191,14 +191,14 @@ public class ScenarioTests
 		Assert.False(Get("TeleportToExit").IsCompleted);
 		Lines("key JoystickButton9");
 		Assert.True(Get("TeleportToExit").IsCompleted);
-		Assert.True(Driver.Find<TeleportingPoint>("ExitPoint").IsOccupied);
+		Assert.True(Find<TeleportingPoint>("ExitPoint").IsOccupied);
 	}
 
 	[Fact]
 	public void BreakdownsWriteTheDefaultsAndApplyTheCustomSave()
 	{
 		var runner = Scene("Start");
-		var lamp = Driver.Find<BreakdownPointToggle>("Lamp");
+		var lamp = Find<BreakdownPointToggle>("Lamp");
 		EditorScene.Set(lamp, "uuid", "");
 		Assert.Equal(36, lamp.Uuid.Length);
 		string folder = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Breakdowns")).FullName;

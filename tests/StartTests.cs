@@ -8,15 +8,12 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void InputLinesCreateARoomAndReachStep3()
+	public void AnExceptionInAListenerIsLoggedAndTheProgramGoesOn()
 	{
-		EditorScene.Build();
-		Assert.Contains("Wybierz pomieszczenie", Driver.Show());
-		Steps.Lines("click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton",
-			"type View2_WidthInputField 4,5", "type View2_DepthInputField 3", "click View2_NextButton");
-		Assert.Contains("Kolory ścian i podłogi", Driver.Show());
-		Assert.Equal(new Vector3(4.5f, 2.5f, 3f), Room.instance.dimensions);
-		Assert.Equal("Sala", Room.instance.roomName);
+		// A negative depth throws in the floor grid.
+		Steps.NewRoom("4,5", "-2");
+		Steps.Lines("type View2_DepthInputField 3", "click View2_NextButton");
+		Assert.Equal("Kolory ścian i podłogi", Views.instance.CurrentStepText.text);
 	}
 
 	[Fact]

@@ -18,5 +18,11 @@ public static class Steps
 			"type View2_WidthInputField " + width, "type View2_DepthInputField " + depth, "click View2_NextButton");
 	}
 
+	public static T Find<T>(string name)
+	{
+		var go = Driver.FindObject(name);
+		return go == null ? default(T) : go.GetComponent<T>();
+	}
+
 	public static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, $"{expected:F3} != {actual:F3}");
 }

@@ -13,9 +13,6 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        public static Ease defaultEaseType = Ease.Linear;
-        public static bool defaultAutoKill = true;
-
         public static TweenerCore<float> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
             => new TweenerCore<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
         public static TweenerCore<Vector3> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)

@@ -13,8 +13,8 @@ namespace DG.Tweening
         public TweenCallback onComplete;
 
         internal float duration, elapsed;
-        internal Ease easeType = DOTween.defaultEaseType;
-        internal bool autoKill = DOTween.defaultAutoKill, active = true, isPlaying = true, isBackwards, isComplete, startupDone;
+        internal Ease easeType = Ease.Linear;
+        internal bool autoKill = true, active = true, isPlaying = true, isBackwards, isComplete, startupDone;
 
         protected Tween(float duration)
         {

@@ -65,12 +65,10 @@ namespace SimpleJSON
 
         internal abstract void Write(Utf8JsonWriter writer);
 
-        public override string ToString() => ToString(0);
-
-        public string ToString(int aIndent)
+        public override string ToString()
         {
             var stream = new MemoryStream();
-            using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = aIndent > 0, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+            using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
                 Write(writer);
             return Encoding.UTF8.GetString(stream.ToArray());
         }

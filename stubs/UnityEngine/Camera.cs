@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera: perspective and orthographic projection over the screen; rendering does nothing.
+// Stand-in for Unity's Camera: perspective projection over the screen; rendering does nothing.
 using System.Linq;
 
 namespace UnityEngine
@@ -10,8 +10,6 @@ namespace UnityEngine
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
         public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public StereoTargetEyeMask stereoTargetEye { get; set; } = StereoTargetEyeMask.Both;
 
@@ -22,7 +20,7 @@ namespace UnityEngine
         /// The world point at a view position: x and y from -1 to 1 across the view, at a distance along the camera's forward axis.
         Vector3 ViewToWorld(float x, float y, float distance)
         {
-            float halfHeight = orthographic ? orthographicSize : distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfHeight = distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             return transform.position + transform.rotation * new Vector3(x * halfHeight * aspect, y * halfHeight, distance);
         }
 
@@ -32,7 +30,7 @@ namespace UnityEngine
         public Ray ViewportPointToRay(Vector3 position)
         {
             Vector3 near = ViewToWorld(position.x * 2 - 1, position.y * 2 - 1, nearClipPlane);
-            return new Ray(near, orthographic ? transform.forward : near - transform.position);
+            return new Ray(near, near - transform.position);
         }
 
         public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
@@ -40,7 +38,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfHeight = orthographic ? orthographicSize : local.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfHeight = local.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             return new Vector3(local.x / (halfHeight * aspect) * 0.5f + 0.5f, local.y / halfHeight * 0.5f + 0.5f, local.z);
         }
 

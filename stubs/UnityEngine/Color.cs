@@ -24,12 +24,6 @@ namespace UnityEngine
         public static Color gray => new Color(.5F, .5F, .5F, 1F);
         public static Color clear => new Color(0F, 0F, 0F, 0F);
 
-        public static Color Lerp(Color a, Color b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-        public static Color LerpUnclamped(Color a, Color b, float t)
-        {
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
-
         public static void RGBToHSV(Color rgbColor, out float H, out float S, out float V)
         {
             if (rgbColor.b > rgbColor.g && rgbColor.b > rgbColor.r)

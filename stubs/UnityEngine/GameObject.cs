@@ -145,7 +145,6 @@ namespace UnityEngine
             go.AddComponent<MeshRenderer>();
             if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>().radius = 0.5f;
             else go.AddComponent<BoxCollider>().size = type == PrimitiveType.Cube ? Vector3.one
-                : type == PrimitiveType.Plane ? new Vector3(10, 0, 10)
                 : type == PrimitiveType.Quad ? new Vector3(1, 1, 0) : new Vector3(1, 2, 1);
             return go;
         }

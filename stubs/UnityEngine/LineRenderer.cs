@@ -23,13 +23,13 @@ namespace UnityEngine
 
         public Color startColor
         {
-            get => colorGradient.Evaluate(0);
+            get => colorGradient.End(false);
             set => colorGradient = Gradient.TwoColors(value, endColor);
         }
 
         public Color endColor
         {
-            get => colorGradient.Evaluate(1);
+            get => colorGradient.End(true);
             set => colorGradient = Gradient.TwoColors(startColor, value);
         }
 
@@ -89,27 +89,11 @@ namespace UnityEngine
             this.alphaKeys = alphaKeys;
         }
 
-        /// <summary>Blends the keys around the time linearly; before the first key or after the last the end key holds.</summary>
-        public Color Evaluate(float time)
+        /// <summary>The colour at the start (the first keys) or at the end (the last keys) of the sorted keys.</summary>
+        internal Color End(bool last)
         {
-            Color c = Blend(m_ColorKeys.Length, i => m_ColorKeys[i].time, i => m_ColorKeys[i].color, time, Color.white);
-            float a = Blend(m_AlphaKeys.Length, i => m_AlphaKeys[i].time, i => new Color(m_AlphaKeys[i].alpha, 0, 0, 0), time, Color.white).r;
-            return new Color(c.r, c.g, c.b, a);
-        }
-
-        static Color Blend(int count, Func<int, float> timeOf, Func<int, Color> valueOf, float t, Color none)
-        {
-            if (count == 0)
-                return none;
-            if (t <= timeOf(0))
-                return valueOf(0);
-            for (int i = 1; i < count; i++)
-                if (t <= timeOf(i))
-                {
-                    float span = timeOf(i) - timeOf(i - 1);
-                    return Color.Lerp(valueOf(i - 1), valueOf(i), span > 0 ? (t - timeOf(i - 1)) / span : 1);
-                }
-            return valueOf(count - 1);
+            Color c = last ? m_ColorKeys[^1].color : m_ColorKeys[0].color;
+            return new Color(c.r, c.g, c.b, last ? m_AlphaKeys[^1].alpha : m_AlphaKeys[0].alpha);
         }
 
         internal static Gradient TwoColors(Color start, Color end)

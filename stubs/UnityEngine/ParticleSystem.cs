@@ -1,13 +1,13 @@
-// Stand-in for Unity's ParticleSystem: module settings and play state, no particles are simulated.
+// Stand-in for Unity's ParticleSystem: module settings and play state (playing once created and active, as with Unity's play on awake), no particles are simulated.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        bool playing;
+        [System.NonSerialized] bool playing = true;
         MinMaxGradient startColor = Color.white;
         float radius = 1f;
 
-        public bool isPlaying => playing;
+        public bool isPlaying => playing && gameObject.activeInHierarchy;
 
         public MainModule main => new MainModule(this);
         public ShapeModule shape => new ShapeModule(this);

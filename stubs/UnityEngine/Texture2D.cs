@@ -1,22 +1,17 @@
-// Stand-in for Unity's textures: pixel storage in memory; PNG/JPG decoding with StbImageSharp and a small PNG encoder.
+// Stand-in for Unity's textures: pixel storage in memory; PNG/JPG decoding with StbImageSharp, PNG writing with StbImageWriteSharp.
 using System;
-using System.Buffers.Binary;
 using System.IO;
-using System.IO.Compression;
-using System.Text;
 
 namespace UnityEngine
 {
     public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
     public enum FilterMode { Point, Bilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
         public int width { get; internal set; }
         public int height { get; internal set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
     }
 
     public sealed class Texture2D : Texture
@@ -37,19 +32,11 @@ namespace UnityEngine
             pixels = new Color[w * h];
         }
 
-        /// <summary>Coordinates outside the texture repeat or clamp by the wrap mode, as in Unity.</summary>
+        /// <summary>Coordinates outside the texture repeat, as in Unity's default wrap mode.</summary>
         int Index(int x, int y)
         {
-            if (wrapMode == TextureWrapMode.Repeat)
-            {
-                x = ((x % width) + width) % width;
-                y = ((y % height) + height) % height;
-            }
-            else
-            {
-                x = Math.Clamp(x, 0, width - 1);
-                y = Math.Clamp(y, 0, height - 1);
-            }
+            x = ((x % width) + width) % width;
+            y = ((y % height) + height) % height;
             return y * width + x;
         }
 
@@ -113,61 +100,8 @@ namespace UnityEngine
             var rgba = new byte[w * h * 4];
             for (int i = 3; i < rgba.Length; i += 4)
                 rgba[i] = 255;
-            File.WriteAllBytes(filename, Png.Encode(w, h, rgba));
-        }
-    }
-
-    /// <summary>Writes 8-bit RGBA PNG files (rows top-down, no filtering).</summary>
-    internal static class Png
-    {
-        static readonly uint[] crcTable = MakeTable();
-
-        public static byte[] Encode(int width, int height, byte[] rgba)
-        {
-            var idat = new MemoryStream();
-            using (var z = new ZLibStream(idat, CompressionLevel.Fastest, true))
-                for (int y = 0; y < height; y++)
-                {
-                    z.WriteByte(0);
-                    z.Write(rgba, y * width * 4, width * 4);
-                }
-            var header = new byte[13];
-            BinaryPrimitives.WriteInt32BigEndian(header, width);
-            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
-            header[8] = 8;
-            header[9] = 6;
-            var png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            Chunk(png, "IHDR", header);
-            Chunk(png, "IDAT", idat.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            var buf = new byte[data.Length + 12];
-            BinaryPrimitives.WriteInt32BigEndian(buf, data.Length);
-            Encoding.ASCII.GetBytes(type, 0, 4, buf, 4);
-            data.CopyTo(buf, 8);
-            uint crc = 0xFFFFFFFF;
-            for (int i = 4; i < data.Length + 8; i++)
-                crc = crcTable[(crc ^ buf[i]) & 0xFF] ^ (crc >> 8);
-            BinaryPrimitives.WriteUInt32BigEndian(buf.AsSpan(data.Length + 8), crc ^ 0xFFFFFFFF);
-            s.Write(buf);
-        }
-
-        static uint[] MakeTable()
-        {
-            var table = new uint[256];
-            for (uint n = 0; n < 256; n++)
-            {
-                uint c = n;
-                for (int k = 0; k < 8; k++)
-                    c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-                table[n] = c;
-            }
-            return table;
+            using var file = File.Create(filename);
+            new StbImageWriteSharp.ImageWriter().WritePng(rgba, w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, file);
         }
     }
 }

@@ -1,6 +1,8 @@
-// The hand poses and the component that forms them on a hand.
 namespace HandGestures
 {
+    /// <summary>
+    /// The hand poses.
+    /// </summary>
     public enum HandGestureType
     {
         Idle,
@@ -14,32 +16,22 @@ namespace BELVONO.Input
     using HandGestureType = global::HandGestures.HandGestureType;
 
     /// <summary>
-    /// Forms the hand's gesture. A locked gesture (one an area asks for) is kept until
-    /// FormDefaultGesture, and unlocked requests are ignored meanwhile.
+    /// Forms the hand's gesture: the one an area asks for, and the default one when it is left.
     /// </summary>
     public class HandGestures : MonoBehaviour
     {
         [SerializeField]
         private HandGestureType defaultGesture;
 
-        private bool locked;
-
         public HandGestureType CurrentGesture { get; private set; }
 
         public void FormGesture(HandGestureType gesture, bool lockGesture)
         {
-            if (locked && !lockGesture)
-            {
-                return;
-            }
-
-            locked = lockGesture;
             CurrentGesture = gesture;
         }
 
         public void FormDefaultGesture()
         {
-            locked = false;
             FormGesture(defaultGesture, false);
         }
     }

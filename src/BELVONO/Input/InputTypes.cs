@@ -1,4 +1,3 @@
-// The input enums and the data a receiver sends to its devices.
 namespace BELVONO.Input
 {
     /// <summary>

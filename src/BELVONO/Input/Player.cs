@@ -1,10 +1,10 @@
-// The player rig: the InputReceiver the interaction, teleporting and scenario code reads through Player.Instance.
 using UnityEngine;
 
 namespace BELVONO.Input
 {
 /// <summary>
-/// The scene's player rig; registers itself as Player.Instance when it wakes.
+/// The scene's player rig, read by the interaction, teleporting and scenario code through
+/// Player.Instance; registers itself there when it wakes.
 /// </summary>
 [DefaultExecutionOrder(-500)]
 public class Player : InputReceiver

@@ -1,9 +1,8 @@
-// The interaction enums: an Interactable's area shape and a transform's local axis.
 namespace BELVONO.Interaction
 {
 	/// <summary>
-	/// Box, Cylinder and Sphere test device points each frame; the collider shapes follow the
-	/// physics messages.
+	/// Shape of an Interactable's area: Box, Cylinder and Sphere test device points each frame; the
+	/// collider shapes follow the physics messages.
 	/// </summary>
 	public enum AreaShape
 	{
@@ -14,6 +13,9 @@ namespace BELVONO.Interaction
 		ColliderCollision
 	}
 
+	/// <summary>
+	/// A transform's local axis.
+	/// </summary>
 	public enum Axis
 	{
 		X,

@@ -1,4 +1,3 @@
-/// The floor grid's cell (Node) and its kinds (NodeType), filled by FloorVisualizer.
 namespace BELVONO.Pathfinding
 {
     /// <summary>
@@ -15,7 +14,7 @@ namespace BELVONO.Pathfinding
     }
 
     /// <summary>
-    /// One square cell of the floor grid.
+    /// One square cell of the floor grid; FloorVisualizer sets its type.
     /// </summary>
     public class Node
     {

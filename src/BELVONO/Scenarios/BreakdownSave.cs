@@ -1,4 +1,3 @@
-// A named set of breakdown states, stored as JSON in the Breakdowns folder.
 using System.Collections.Generic;
 using System.IO;
 using SimpleJSON;
@@ -7,6 +6,9 @@ using BELVONO.Utils;
 
 namespace BELVONO.Scenarios
 {
+    /// <summary>
+    /// A named set of breakdown states, stored as JSON in the Breakdowns folder.
+    /// </summary>
     public class BreakdownSave
     {
         public string Name { get; set; }

@@ -1,8 +1,10 @@
-// Collects subscriptions so they can be disposed together.
 using System.Collections.Generic;
 
 namespace BELVONO.Scenarios
 {
+    /// <summary>
+    /// Collects subscriptions so they can be disposed together.
+    /// </summary>
     public class DisposeBag : IDisposable
     {
         private List<IDisposable> disposables = new List<IDisposable>();

@@ -1,4 +1,3 @@
-// Scene-wide prefabs and icons the scenario add-ons share.
 using UnityEngine;
 
 namespace BELVONO.Scenarios
@@ -8,6 +7,9 @@ namespace BELVONO.Scenarios
         Eye
     }
 
+    /// <summary>
+    /// Scene-wide prefabs and icons the scenario add-ons share.
+    /// </summary>
     public class GlobalReferences : MonoBehaviour
     {
         public static GlobalReferences Instance { get; private set; }

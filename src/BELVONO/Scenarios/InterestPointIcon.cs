@@ -1,9 +1,11 @@
-// A floating icon that follows its target and fills with a task's progress.
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace BELVONO.Scenarios
 {
+    /// <summary>
+    /// A floating icon that follows its target and fills with a task's progress.
+    /// </summary>
     public class InterestPointIcon : MonoBehaviour
     {
         [SerializeField] private Image icon;

@@ -1,9 +1,12 @@
-// An arrow pointing at something in the scene, coloured and turned as its add-on sets it, optionally towards the player.
 using UnityEngine;
 using BELVONO.Input;
 
 namespace BELVONO.Scenarios
 {
+    /// <summary>
+    /// An arrow pointing at something in the scene, coloured and turned as its add-on sets it,
+    /// optionally towards the player.
+    /// </summary>
     public class Pointer : MonoBehaviour
     {
         private Vector3 rotationOffset;

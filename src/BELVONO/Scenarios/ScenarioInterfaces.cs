@@ -1,6 +1,8 @@
-// The scenario interfaces: add-on lifecycle, task raports and breakdown entries and points.
 namespace BELVONO.Scenarios
 {
+    /// <summary>
+    /// Lifecycle of a task's add-on.
+    /// </summary>
     public interface IAddOn
     {
         void SetupAddOn();
@@ -10,6 +12,9 @@ namespace BELVONO.Scenarios
         void ForceStopAddOn();
     }
 
+    /// <summary>
+    /// Raport of a finished task.
+    /// </summary>
     public interface IRaport
     {
         bool CompletedCorrectly { get; }

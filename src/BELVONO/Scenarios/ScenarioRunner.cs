@@ -1,4 +1,3 @@
-// Runs a scenario: initialises the breakdowns, sets up the tasks and runs them one after another.
 using System.Collections.Generic;
 using System.Linq;
 using UniRx;
@@ -7,7 +6,8 @@ using UnityEngine;
 namespace BELVONO.Scenarios
 {
     /// <summary>
-    /// Applies the scene's breakdowns, then runs the tasks in order, keeping each task's raport.
+    /// Runs a scenario: applies the scene's breakdowns and sets up the tasks, then runs them in
+    /// order, keeping each task's raport.
     /// </summary>
     [RequireComponent(typeof(BreakdownManager))]
     public class ScenarioRunner : MonoBehaviour

@@ -1,4 +1,3 @@
-// A scenario step: its progress runs from 0 to 1 and it completes once, driving the add-ons and simulation events on its GameObject.
 using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
@@ -7,8 +6,9 @@ using BELVONO.Scenarios.Events;
 namespace BELVONO.Scenarios
 {
     /// <summary>
-    /// Base of every task. Progress reaching 1 triggers and completes the task once; a forced
-    /// completion skips the trigger. The raport goes out on CompletedStream.
+    /// Base of every task, a scenario step that drives the add-ons and simulation events on its
+    /// GameObject. Progress reaching 1 triggers and completes the task once; a forced completion
+    /// skips the trigger. The raport goes out on CompletedStream.
     /// </summary>
     public abstract class Task : MonoBehaviour
     {

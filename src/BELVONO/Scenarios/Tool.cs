@@ -1,4 +1,3 @@
-// A tool the trainee handles: registered with ToolsManager while it exists, and marked used while a task holds it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +8,10 @@ namespace BELVONO.Scenarios
         Screwdriver
     }
 
+    /// <summary>
+    /// A tool the trainee handles: registered with ToolsManager while it exists, and marked used
+    /// while a task holds it.
+    /// </summary>
     public class Tool : MonoBehaviour
     {
         [SerializeField] private ToolType toolType;

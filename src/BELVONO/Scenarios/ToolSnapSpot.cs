@@ -1,9 +1,11 @@
-// A place for one tool: its trigger collider reports the tool that enters and when it leaves.
 using UniRx;
 using UnityEngine;
 
 namespace BELVONO.Scenarios
 {
+    /// <summary>
+    /// A place for one tool: its trigger collider reports the tool that enters and when it leaves.
+    /// </summary>
     public class ToolSnapSpot : MonoBehaviour
     {
         private Subject<Tool> toolEnteredSubject = new Subject<Tool>();

@@ -1,10 +1,12 @@
-// The registry of the scene's tools, with streams of tools registering and leaving.
 using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
 
 namespace BELVONO.Scenarios
 {
+    /// <summary>
+    /// The registry of the scene's tools, with streams of tools registering and leaving.
+    /// </summary>
     public class ToolsManager : MonoBehaviour
     {
         public static ToolsManager Instance { get; private set; }

@@ -1,6 +1,8 @@
-// Paths of the application's data files, in folders under persistentDataPath.
 namespace BELVONO.Utils
 {
+    /// <summary>
+    /// Paths of the application's data files, in folders under persistentDataPath.
+    /// </summary>
     public static class PathUtils
     {
         /// <summary>

@@ -1,4 +1,3 @@
-// The simulation event interfaces and the kinds of trigger behaviour.
 using System.Collections.Generic;
 using UniRx;
 

@@ -1,10 +1,13 @@
-// A simulation event that completes when its triggers fire as its behaviour type asks (any one, or all).
 using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
 
 namespace BELVONO.Scenarios.Events
 {
+    /// <summary>
+    /// A simulation event that completes when its triggers fire as its behaviour type asks (any
+    /// one, or all).
+    /// </summary>
     public class TriggerSimulationEvent : SimulationEvent
     {
         [SerializeField] private EventTriggerBehaviourType behaviourType;
