@@ -116,24 +116,11 @@ public static class Driver
 		var button = go.GetComponent<Button>();
 		var toggle = go.GetComponent<Toggle>();
 		if (button != null && button.interactable)
-			Send(button.onClick.Invoke);
+			Host.Guard(button.onClick.Invoke);
 		else if (toggle != null && toggle.interactable)
-			Send(() => toggle.isOn = !toggle.isOn);
+			Host.Guard(() => toggle.isOn = !toggle.isOn);
 		foreach (var handler in go.GetComponents<IPointerDownHandler>())
-			Send(() => handler.OnPointerDown(new PointerEventData(EventSystem.current) { position = Input.mousePosition }));
-	}
-
-	/// <summary>Runs a control's listeners as the event system does: an exception they throw is logged and the frames run on.</summary>
-	static void Send(System.Action listeners)
-	{
-		try
-		{
-			listeners();
-		}
-		catch (System.Exception e)
-		{
-			Debug.LogException(e);
-		}
+			Host.Guard(() => handler.OnPointerDown(new PointerEventData(EventSystem.current) { position = Input.mousePosition }));
 	}
 
 	static void Set(string name, string value)
@@ -144,12 +131,12 @@ public static class Driver
 		if (slider != null)
 		{
 			float number = Number(value);
-			Send(() => slider.value = number);
+			Host.Guard(() => slider.value = number);
 		}
 		else if (dropdown != null)
 		{
 			int index = int.Parse(value);
-			Send(() => dropdown.value = index);
+			Host.Guard(() => dropdown.value = index);
 		}
 		else
 			throw new MissingControlException(name);

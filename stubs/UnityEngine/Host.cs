@@ -71,7 +71,8 @@ namespace UnityEngine
                 Guard((Action)handler);
         }
 
-        static void Guard(Action action)
+        /// <summary>Runs the action and logs an exception it throws, as Unity does for a message or an event's listeners.</summary>
+        public static void Guard(Action action)
         {
             try { action(); }
             catch (Exception e) { Debug.LogException(e); }
