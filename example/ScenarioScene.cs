@@ -103,7 +103,9 @@ public static class ScenarioScene
 
 		var wait = Task<TimerTask>(runner, "Wait", Vector3.zero);
 		Set(wait, "timeToWait", 1f);
-		Set(wait.gameObject.AddComponent<CopyTransformAddOn>(), "transformToCopy", Driver.FindObject("Hmd").transform);
+		var copy = wait.gameObject.AddComponent<CopyTransformAddOn>();
+		Set(copy, "transformToCopy", Driver.FindObject("Hmd").transform);
+		Set(copy, "copyPosition", true);
 		Set(wait.gameObject.AddComponent<EffectOnProgressAddOn>(), "effectPrefab", Effect("SparksPrefab", prefabs));
 		var cabinet = Cube("Cabinet", null, new Vector3(1.5f, 0.5f, 3), Vector3.one).AddComponent<SimpleAnimation>();
 		cabinet.AddState(new AnimationClip { length = 1 }, "Open");

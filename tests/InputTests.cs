@@ -312,10 +312,18 @@ public class InputTests
 		Assert.Equal(point.transform, player.transform.parent);
 		Near(new Vector3(1, 0, 2 * landed), player.Hmd.FeetPosition);
 
+		// From a parenting point straight onto another: the first is left, the second parents the rig.
+		var next = Add<TeleportingPoint>("Next", new Vector3(1, 0, 3 * landed), ("parentAvatar", true));
+		next.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 0.2f, 2);
+		next.OnPlayerEnter += _ => events.Add("next");
 		Beam();
 		Assert.False(point.IsOccupied);
+		Assert.Equal(next.transform, player.transform.parent);
+
+		Beam();
+		Assert.False(next.IsOccupied);
 		Assert.Null(player.transform.parent);
-		Assert.Equal("enter exit", string.Join(" ", events));
+		Assert.Equal("enter exit next", string.Join(" ", events));
 	}
 
 	[Fact]

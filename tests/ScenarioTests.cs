@@ -29,13 +29,16 @@ public class ScenarioTests
 	public void RunnerRunsTasksInOrderAndEmptyAndTimerTasksDriveTheirAddOns()
 	{
 		var runner = Scene("Start", "Wait");
+		var wait = Get("Wait");
+		EditorScene.Set(wait.GetComponent<CopyTransformAddOn>(), "copyRotation", true);
+		wait.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Lines("node Head 0 1.6 0");
 		Assert.True(Get("Start").IsCompleted);
 		Assert.True(Driver.FindObject("WorkLight").activeSelf);
-		var wait = Get("Wait");
 		Assert.Same(wait, runner.CurrentTask);
 		Assert.InRange(wait.Progress, 0.2f, 0.35f);
 		Assert.Equal(new Vector3(0, 1.6f, 0), wait.transform.position);
+		Near(Vector3.forward, wait.transform.forward);
 		Assert.True(wait.GetComponentInChildren<ParticleSystem>().isPlaying);
 		var animation = Find<SimpleAnimation>("Cabinet");
 		Assert.True(animation.isPlaying);
@@ -115,13 +118,19 @@ public class ScenarioTests
 		Scene("PressButton");
 		var task = Get("PressButton");
 		var cap = Driver.FindObject("ButtonCap").transform;
+		// From 350° to 10° about z the cap turns the short way, through 0°.
+		cap.rotation = Quaternion.Euler(0, 0, -10);
+		EditorScene.Set(task.GetComponent<LerpTransformAddOn>(), "lerpRotation", true);
+		EditorScene.Set(task.GetComponent<LerpTransformAddOn>(), "desiredRotation", new Vector3(0, 0, 10));
 		Lines("node Head 0 1.6 0", "node RightHand 0.2 1.2 2.55");
 		Assert.Equal(0.5f, task.Progress);
 		Assert.Equal(2.62f, cap.position.z, 3);
+		Near(Vector3.up, cap.up);
 
 		Lines("axis XR_RightControllerTrigger 1");
 		Assert.True(task.IsCompleted);
 		Assert.Equal(2.64f, cap.position.z, 3);
+		Near(Quaternion.Euler(0, 0, 10) * Vector3.up, cap.up);
 	}
 
 	[Fact]
@@ -180,6 +189,21 @@ public class ScenarioTests
 		Lines("node Head 0 1.6 0", "node RightHand -0.5 1.4 2.6", "node RightHand 0 1.0 2.4");
 		Assert.Equal(type == EventTriggerBehaviourType.AnyTrigger, Get("RaiseAlarm").IsCompleted);
 		Lines("key Space");
+		Assert.True(Get("RaiseAlarm").IsCompleted);
+	}
+
+	[Fact]
+	public void ObjectPositionTriggerCylinderStandsUpright()
+	{
+		Scene("RaiseAlarm");
+		EditorScene.Set(Find<TriggerSimulationEvent>("RaiseAlarm"), "behaviourType", EventTriggerBehaviourType.AnyTrigger);
+		var zone = Find<ObjectPositionEventTrigger>("AlarmZone");
+		EditorScene.Set(zone, "triggerArea", Shape.Cylinder);
+		EditorScene.Set(zone, "height", 0.1f);
+		EditorScene.Set(zone, "cylinderRadius", 0.15f);
+		Lines("node Head 0 1.6 0", "node RightHand -0.5 1.5 2.6");
+		Assert.False(Get("RaiseAlarm").IsCompleted);
+		Lines("node RightHand -0.5 1.4 2.7");
 		Assert.True(Get("RaiseAlarm").IsCompleted);
 	}
 

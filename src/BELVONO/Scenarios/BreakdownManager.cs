@@ -79,9 +79,10 @@ namespace BELVONO.Scenarios {
             foreach(string file in saveFiles) {
                 BreakdownSave save = new BreakdownSave();
                 save.Filename = IO.Path.GetFileName(file);
-                // The load result is ignored, so saves that failed to load are still returned.
-                save.LoadFromFile();
-                yield return save;
+                // Saves that failed to load are skipped.
+                if (save.LoadFromFile()) {
+                    yield return save;
+                }
             }
         }
 

@@ -14,11 +14,14 @@ namespace BELVONO.Scenarios
         private bool copyRotation;
 
         /// <summary>
-        /// Only the position is copied, every update.
+        /// The position and the rotation, as set, are copied every update.
         /// </summary>
         public override void UpdateAddOn(float progress)
         {
-            transform.position = transformToCopy.position;
+            if (copyPosition)
+                transform.position = transformToCopy.position;
+            if (copyRotation)
+                transform.rotation = transformToCopy.rotation;
         }
     }
 }

@@ -43,9 +43,8 @@ namespace BELVONO.Scenarios
         public override void StopAddOn()
         {
             base.StopAddOn();
-            // Destroys the ParticleSystem component only, leaving the instantiated GameObject in
-            // place.
-            Destroy(effect);
+            // Destroys the instantiated effect's GameObject.
+            Destroy(effect.gameObject);
         }
 
         private void PlayEffect()

@@ -47,7 +47,7 @@ namespace BELVONO.Scenarios
                 transformToLerp.position = Vector3.Lerp(startPosition, desiredPosition, progress);
 
             if (lerpRotation)
-                transformToLerp.eulerAngles = Vector3.Lerp(startRotation, desiredRotation, progress);
+                transformToLerp.rotation = Quaternion.Slerp(Quaternion.Euler(startRotation), Quaternion.Euler(desiredRotation), progress);
 
             if (lerpScale)
                 transformToLerp.localScale = Vector3.Lerp(startScale, desiredScale, progress);
@@ -59,10 +59,8 @@ namespace BELVONO.Scenarios
                 return;
 
             Gizmos.color = Color.green;
-            // The preview treats the desired values as offsets from the current transform, while
-            // the lerp uses them as absolute values.
-            Gizmos.DrawWireMesh(meshToDraw.sharedMesh, transformToLerp.position + desiredPosition,
-                Quaternion.Euler(desiredRotation + transformToLerp.eulerAngles), desiredScale);
+            // The preview shows the desired values as absolute, as the lerp uses them.
+            Gizmos.DrawWireMesh(meshToDraw.sharedMesh, desiredPosition, Quaternion.Euler(desiredRotation), desiredScale);
         }
     }
 }

@@ -14,10 +14,11 @@ namespace BELVONO.Scenarios
         {
             base.StartProcess();
 
-            // Completes when the event reports requiredState; all other states are filtered out.
+            // Completes when the event reports requiredState; all other states are filtered out, and
+            // the subscription ends when the task completes.
             simulationEvent.StateChangedStream.Where(
                 state => state == requiredState
-            ).Subscribe(
+            ).TakeUntil(CompletedStream).Subscribe(
                 _ => FullfillProgress()
             );
         }

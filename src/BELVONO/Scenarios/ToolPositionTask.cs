@@ -118,9 +118,11 @@ namespace BELVONO.Scenarios
             return matchingTools.Any(tool =>
             {
                 // Any action point inside counts; the first matching tool in list order becomes
-                // triggeredTool.
+                // triggeredTool, and a tool it replaces stops being used.
                 if(tool.ActionPoints.Any(point => area.Contains((!overrideCenter ? transform : overrideCenter).position, point.position)))
                 {
+                    if(triggeredTool && triggeredTool != tool && triggeredTool.IsUsed)
+                        triggeredTool.StopUsing();
                     triggeredTool = tool;
                     return true;
                 }

@@ -218,6 +218,7 @@ namespace BELVONO.Teleporting
         private void OnTeleportToTeleportingPoint(TeleportingPoint teleportingPoint)
         {
             teleportingPoint.OnPlayerStopFocusPoint(Player.Instance);
+            lastFocusedPoint = null;
 
             fromPos = Player.Instance.Hmd.FeetPosition;
             // Reads the target's position, so the target must already sit on the point, as
@@ -232,6 +233,13 @@ namespace BELVONO.Teleporting
 
             PlayTeleportSound();
             progress = 0.0f;
+            // Leaving an occupied point restores the rig parent and fires its exit event first.
+            if (occupiedPoint != null)
+            {
+                Player.Instance.transform.parent = originalParent;
+                occupiedPoint.OnPlayerExitPoint(Player.Instance);
+                occupiedPoint = null;
+            }
 
             if (teleportingPoint.ParentAvatar)
             {

@@ -59,10 +59,9 @@ namespace BELVONO.Scenarios.Events
                         Mathf.Abs(centerPoint.y - point.y) < size.y / 2 &&
                         Mathf.Abs(centerPoint.z - point.z) < size.z / 2;
                 case Shape.Cylinder:
-                    // Height runs along z, while the Vector2 conversion drops z, so the radius is
-                    // measured in x and y.
-                    return Mathf.Abs(centerPoint.z - point.z) < height / 2 &&
-                        Vector2.Distance(centerPoint, point) < cylinderRadius;
+                    // Height runs along y, as the gizmo draws it, so the radius is measured in x and z.
+                    return Mathf.Abs(centerPoint.y - point.y) < height / 2 &&
+                        Vector2.Distance(new Vector2(centerPoint.x, centerPoint.z), new Vector2(point.x, point.z)) < cylinderRadius;
                 case Shape.Sphere:
                     return Vector3.Distance(centerPoint, point) < sphereRadius;
                 // Unlisted shapes never trigger.
