@@ -53,13 +53,13 @@ public class BackgroundImage : MonoBehaviour
 
 	private void ApplyChanges()
 	{
-		window.gameObject.SetActive(false);
-
 		if(texture != null)
 		{
-			targetRenderer.transform.localScale = float.Parse(scale.text.Replace(".", ",")) * new Vector3(1f, (float)texture.height / texture.width, 1f);
+			targetRenderer.transform.localScale = float.Parse(scale.text.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture) * new Vector3(1f, (float)texture.height / texture.width, 1f);
 
 			targetRenderer.enabled = true;
 		}
+
+		window.gameObject.SetActive(false);
 	}
 }

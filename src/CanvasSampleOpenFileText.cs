@@ -35,5 +35,6 @@ public class CanvasSampleOpenFileText : MonoBehaviour, IPointerDownHandler
         var loader = new WWW(url);
         yield return loader;
         output.text = loader.text;
+        loader.Dispose();
     }
 }

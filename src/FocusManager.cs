@@ -11,7 +11,7 @@ public class FocusManager : Singleton<FocusManager>
     {
         if(currentlyFocused != target)
         {
-            if(currentlyFocused != caller)
+            if(currentlyFocused != null && currentlyFocused != caller)
             {
                 currentlyFocused.OnFocusLost();
             }

@@ -11,7 +11,8 @@ public class InteractableToggle : MonoBehaviour
 
     private void Start()
     {
-        Interactable interactable = GetComponent<Interactable>() ?? gameObject.AddComponent<Interactable>();
+        Interactable interactable = GetComponent<Interactable>();
+        if (interactable == null) interactable = gameObject.AddComponent<Interactable>();
         interactable.onHoverPressDown += (hovering) => target.SetActive(!target.activeSelf);
     }
 }

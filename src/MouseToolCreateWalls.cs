@@ -8,6 +8,7 @@ using UnityEngine.EventSystems;
 public class MouseToolCreateWalls : MouseTool
 {
 	Wall wall;
+	bool newWall;
 
 	Vector3 firstPoint;
 	Vector3 secondPoint;
@@ -25,9 +26,9 @@ public class MouseToolCreateWalls : MouseTool
             BELVONO.ErgoON.Edytor.Outline.GetOutline(lastHandle.gameObject).Hide();
 		}
 
-		// A wall still held when the tool is switched is destroyed, so a drag cut short by a tool
-		// change leaves no wall behind.
-		if(wall != null)
+		// A new wall still held when the tool is switched is destroyed, so a drag cut short by a tool
+		// change leaves no wall behind; a wall reshaped by its handle is kept.
+		if(wall != null && newWall)
 		{
 			GameObject.Destroy(wall.gameObject);
 		}
@@ -74,6 +75,7 @@ public class MouseToolCreateWalls : MouseTool
             if(_handle != null && Input.GetMouseButtonDown(0))
             {
                 wall = _handle.wall;
+                newWall = false;
                 firstPoint = _handle.firstPoint;
                 return;
             }
@@ -90,6 +92,7 @@ public class MouseToolCreateWalls : MouseTool
 			if(pos != Vector3.zero)
 			{
 				wall = Wall.CreateWall(true);
+				newWall = true;
 				firstPoint = pos;
 			}
 		}

@@ -43,6 +43,7 @@ public class PropPathUpdater : Singleton<PropPathUpdater>
         {
             if(currentProp == null)
             {
+                currentNearestDoor = 0;
                 nextProp = true;
                 nextPath = false;
             }

@@ -43,9 +43,8 @@ public class ShapeArea
                 // Edges count as inside for boxes; the other shapes use a strict comparison.
                 return (MathfExtensions.Abs(vec.x) <= size.x / 2) && (MathfExtensions.Abs(vec.y) <= size.y / 2) && (MathfExtensions.Abs(vec.z) <= size.z / 2);
             case Shape.Cylinder:
-                // Vector2 conversion takes x and y only, so the radius is checked in the XY plane
-                // and height along z.
-                return Mathf.Abs(center.z - point.z) < height / 2 && Vector2.Distance(center, point) < radius;
+                // Upright: the radius is checked in the XZ plane and the height along y.
+                return Mathf.Abs(center.y - point.y) < height / 2 && Vector2.Distance(new Vector2(center.x, center.z), new Vector2(point.x, point.z)) < radius;
             case Shape.Sphere:
                 return Vector3.Distance(center, point) < radius;
         }

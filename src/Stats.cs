@@ -99,7 +99,7 @@ public class Stats : MonoBehaviour
         texture.SetPixels32(textureIdx, 0, 1, texture.height, column);
         // Row is the rate as a fraction of maxFps; 100 fps with maxFps 200 lands at half height,
         // and anything above maxFps is clamped to the top.
-        texture.SetPixel(textureIdx, (int)(Mathf.Clamp01(estimatedTime / maxFps) * texture.height), FpsToColor(estimatedTime));
+        texture.SetPixel(textureIdx, (int)(Mathf.Clamp01(estimatedTime / maxFps) * (texture.height - 1)), FpsToColor(estimatedTime));
         texture.Apply();
 
         // Stamped after this script's own drawing, so the span runs from here to end of frame.

@@ -48,7 +48,12 @@ public class Toast : MonoBehaviour
         message.duration = duration;
         message.fadeOutScreen = fadeOutScreen;
 
-        // A new message replaces the current one at once; there is no queue.
+        // A new message replaces the current one at once; there is no queue. A fade the replaced
+        // message made is undone if the new one does not fade.
+        if (!fadeOutScreen && Instance.currentMessage != null && Instance.currentMessage.fadeOutScreen)
+        {
+            ScreenFade.instance.Fade(0f, 0.2f);
+        }
         Instance.currentMessage = message;
         Instance.container.gameObject.SetActive(true);
 

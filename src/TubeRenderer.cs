@@ -92,7 +92,7 @@ public class TubeRenderer : MonoBehaviour
             // The last vertex of each ring is set below as a copy of the first, closing the ring.
             for (int j = 0; j < segmentResolution - 1; j++)
             {
-                float angle = j * Mathf.PI * 2 / segmentResolution;
+                float angle = j * Mathf.PI * 2 / (segmentResolution - 1);
                 // Offsets are relative to this transform's position and turned into local space by
                 // direction only; rotation applies but scale does not.
                 resultVertices[i * segmentResolution + j] = transform.InverseTransformDirection(pointPos + firstP * radius * Mathf.Sin(angle) + secondP * radius * Mathf.Cos(angle));
@@ -114,9 +114,10 @@ public class TubeRenderer : MonoBehaviour
         }
 
         // Changing vertex count on a mesh that still holds triangles for the old count would be
-        // rejected, so a new mesh is built and the call retried.
+        // rejected, so the old mesh is destroyed, a new one built and the call retried.
         if (resultMesh.vertices.Length != 0 && resultMesh.vertices.Length != resultVertices.Length)
         {
+            DestroyImmediate(resultMesh);
             resultMesh = null;
             Draw(anchorA, anchorB, resolution);
             return;

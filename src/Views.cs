@@ -664,9 +664,9 @@ public class Views : Singleton<Views>
 	/// </summary>
 	void View2_NextButtonClicked()
 	{
+		float width = float.Parse(View2_WidthInputField.text.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+		float depth = float.Parse(View2_DepthInputField.text.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 		Room.instance.DestroyRoom();
-		float width = float.Parse(View2_WidthInputField.text.Replace('.', ','));
-		float depth = float.Parse(View2_DepthInputField.text.Replace('.', ','));
 		// Room height is fixed at 2.5 m, the same height used for walls imported from DXF.
 		Room.instance.CreateRoom(Vector3.zero, new Vector3(width, 2.5f, depth), newRoomName);
 		CameraController.SetScroll();

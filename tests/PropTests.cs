@@ -256,6 +256,13 @@ public class PropTests
 		Assert.Equal(1280, quad.sharedMaterial.mainTexture.width);
 		Near(new Vector3(2.5f, 1.40625f, 2.5f), quad.transform.localScale);
 		Assert.True(quad.enabled);
+
+		// A culture with dot decimals reads the scale the same; no number keeps the window open.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+		Lines("click BackgroundImage_OpenButton", "type BackgroundImage_Scale 1.5", "click BackgroundImage_ApplyButton");
+		Near(new Vector3(1.5f, 0.84375f, 1.5f), quad.transform.localScale);
+		Lines("click BackgroundImage_OpenButton", "type BackgroundImage_Scale", "click BackgroundImage_ApplyButton");
+		Assert.True(Find<RectTransform>("BackgroundImage_Window").gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -275,6 +282,11 @@ public class PropTests
 		Assert.Contains("Menu czyta lektor.", Driver.Show());
 		Assert.Equal(0.7f, ScreenFade.instance.image.color.a, 3);
 		Assert.Empty(hints.hints);
+		Host.Frames(80);
+		Assert.Equal(0f, ScreenFade.instance.image.color.a, 3);
+		// A message that does not fade undoes the fade of the one it replaces.
+		Toast.DisplayMessage("Pierwsza");
+		Toast.DisplayMessage("Druga", 0.5f, false);
 		Host.Frames(80);
 		Assert.Equal(0f, ScreenFade.instance.image.color.a, 3);
 

@@ -31,6 +31,11 @@ public class RoomTests
 		Assert.True(Physics.Raycast(new Ray(new Vector3(1, 5, 1), Vector3.down), out RaycastHit hit, 10f));
 		Assert.Equal(0f, hit.point.y, 3);
 		Assert.Equal(90, FloorVisualizer.instance.grid.GetLength(0));
+
+		// A culture with dot decimals reads the sizes the same.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+		Lines("click View3_BackButton", "click View0_CreateNewRoomButton", "type Popup_InputField Sala", "click Popup_OkButton", "click View2_NextButton");
+		Assert.Equal(new Vector3(4.5f, 2.5f, 3.5f), Room.instance.dimensions);
 	}
 
 	[Fact]
@@ -72,8 +77,10 @@ public class RoomTests
 		Near(new Vector3(3, 0, 2.5f), wall.pointB);
 		Assert.Equal(5, Walls().Length);
 
-		Lines("click Options_RulerToolButton", "key Escape");
+		// Switching tools while a handle is held keeps its wall.
+		Lines("point 3 2.5 2.5", "press 0", "click Options_RulerToolButton", "release 0", "key Escape");
 		Assert.IsType<MouseToolCreateWalls>(MouseTools.currentMouseTool);
+		Assert.Equal(5, Walls().Length);
 	}
 
 	[Fact]

@@ -26,4 +26,41 @@ public class StartTests
 		var taken = System.DateTime.ParseExact(file.Name.Substring(11, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 		Assert.True((System.DateTime.Now - taken).TotalMinutes < 1);
 	}
+
+	[Fact]
+	public void StatsPlotHighRatesOnTheTopRow()
+	{
+		EditorScene.Build();
+		var graph = (Texture2D)Steps.Find<UnityEngine.UI.RawImage>("Stats_Graph").texture;
+		Assert.Contains(Enumerable.Range(0, graph.width), x => graph.GetPixel(x, graph.height - 1).a == 1f);
+	}
+
+	class Grabber : FocusGrabber
+	{
+		public override void OnFocusLost() { }
+	}
+
+	[Fact]
+	public void FirstFocusRoundTubeAndUprightCylinder()
+	{
+		EditorScene.Build();
+		var grabber = new GameObject("Grabber").AddComponent<Grabber>();
+		var focus = new GameObject("Focus").AddComponent<FocusManager>();
+		focus.SetFocus(grabber, grabber);
+		Assert.True(focus.HasFocus(grabber));
+
+		// Each ring of the tube closes with a step of the same size as the others.
+		var tube = new GameObject("Tube").AddComponent<TubeRenderer>();
+		var end = new GameObject("End").transform;
+		end.position = new Vector3(0, 0, 2);
+		tube.Draw(tube.transform, end, 4);
+		var v = tube.GetComponent<MeshFilter>().sharedMesh.vertices;
+		Assert.Equal((v[1] - v[0]).magnitude, (v[9] - v[8]).magnitude, 4);
+
+		// A cylinder area stands upright; its height is ignored by default.
+		var area = new ShapeArea();
+		typeof(ShapeArea).GetField("areaShape", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(area, Shape.Cylinder);
+		Assert.True(area.Contains(Vector3.zero, new Vector3(0, 3, 0.9f)));
+		Assert.False(area.Contains(Vector3.zero, new Vector3(0.8f, 0, 0.8f)));
+	}
 }

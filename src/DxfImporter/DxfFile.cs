@@ -17,8 +17,8 @@ namespace DxfImporter
 
         public void Parse(string path)
         {
-            var fileStream  = File.OpenRead(path);
-            var readToFile  = new StreamReader(fileStream);
+            using var fileStream  = File.OpenRead(path);
+            using var readToFile  = new StreamReader(fileStream);
 
             // Lines alternate between a group code and its value; a trailing code with no value
             // ends the loop.
@@ -95,7 +95,9 @@ namespace DxfImporter
                         currentEntity = null;
                         break;
                     default:
+                        // The unknown entity's codes are dropped, not given to the one before it.
                         Debug.Log("Unknown Entity: " + value);
+                        currentEntity = null;
                         break;
                 }
             }

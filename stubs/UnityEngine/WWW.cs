@@ -24,6 +24,8 @@ namespace UnityEngine
             bytes ??= new byte[0];
         }
 
+        public void Dispose() { }
+
         public byte[] bytes { get; }
         public string error { get; }
         public override bool keepWaiting => false;
