@@ -82,6 +82,10 @@ public class InputTests
 		Driver.Line("press 0");
 		Driver.Line("release 0");
 		Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+		Input.SetAxis("Mouse Y", 10);
+		Host.Frames(5);
+		Input.SetAxis("Mouse Y", 0);
+		Near(Quaternion.Euler(-70, 0, 0) * Vector3.forward, player.Hmd.transform.forward);
 		Input.SetKey(KeyCode.W, true);
 		Host.Frames(10);
 		Near(new Vector3(0, 0, 1), player.transform.position);
@@ -114,6 +118,20 @@ public class InputTests
 		Assert.False(player.RightHand.IsHidden);
 		Assert.True(player.LeftHand.IsHidden);
 
+		(player.devicesRelativeToHmd, player.trackHeadPosition) = (true, false);
+		player.Hmd.transform.localPosition = new Vector3(0, 1.5f, 0);
+		Driver.Line("node LeftHand -0,3 1,2 0,4");
+		Near(new Vector3(-0.3f, 1, 0.4f), player.LeftHand.transform.position);
+		Near(new Vector3(0.3f, 1, 0.4f), player.RightHand.transform.position);
+		Near(new Vector3(0, 0.8f, 0.5f), player.Trackers[0].transform.position);
+
+		System.Threading.Thread.Sleep(200);
+		Input.SetKey(KeyCode.JoystickButton0, true);
+		Host.Frame();
+		System.Threading.Thread.Sleep(100);
+		Host.Frame();
+		Assert.InRange(player.RightHand.additionalButtonDownTime, 0.09f, 0.25f);
+
 		player.RightHand.SendHapticImpulses(2, 0.5f);
 		Host.Frames(10);
 		Assert.Equal(new[] { (XRNode.RightHand, 0.5f, 1f), (XRNode.RightHand, 0.5f, 1f) }, InputDevices.SentImpulses);
@@ -144,7 +162,7 @@ public class InputTests
 		Trigger(1);
 		Trigger(0);
 		Tip(0, 1, 2);
-		Assert.Equal("start stay down held up click end up", string.Join(" ", log.Where((e, i) => i == 0 || log[i - 1] != e)));
+		Assert.Equal("start stay down held up click end", string.Join(" ", log.Where((e, i) => i == 0 || log[i - 1] != e)));
 		Assert.Single(InputDevices.SentImpulses);
 
 		var trigger = Cube("Trigger", new Vector3(0.5f, 1, 2), Vector3.one * 0.2f).AddComponent<Interactable>();
@@ -176,9 +194,9 @@ public class InputTests
 	public void AreaShapesEndJustInsideTheirEdges()
 	{
 		var player = Scene();
-		bool Inside(AreaShape shape, float x, float y, float z)
+		bool Inside(AreaShape shape, float x, float y, float z, Vector3 offset = default)
 		{
-			var area = Add<Interactable>("Area", new Vector3(0, 1, 2), ("areaShape", shape), ("areaSize", new Vector3(1, 1, 1)));
+			var area = Add<Interactable>("Area", new Vector3(0, 1, 2), ("areaShape", shape), ("areaSize", new Vector3(1, 1, 1)), ("areaOffset", offset));
 			Tip(x, y, z);
 			bool inside = area.HoveringNodes.Contains(player.RightHand);
 			Object.DestroyImmediate(area.gameObject);
@@ -189,6 +207,8 @@ public class InputTests
 		Assert.True(Inside(AreaShape.Cylinder, 0.7f, 1.7f, 2.49f));
 		Assert.False(Inside(AreaShape.Cylinder, 0.99f, 1.2f, 2));
 		Assert.False(Inside(AreaShape.Cylinder, 0, 1, 2.51f));
+		Assert.True(Inside(AreaShape.Cylinder, 1.5f, 1, 2, new Vector3(1, 0, 0)));
+		Assert.False(Inside(AreaShape.Cylinder, -0.5f, 1, 2, new Vector3(1, 0, 0)));
 		Assert.True(Inside(AreaShape.Sphere, 0.57f, 1.57f, 2.57f));
 		Assert.False(Inside(AreaShape.Sphere, 0.58f, 1.58f, 2.58f));
 	}
@@ -222,6 +242,16 @@ public class InputTests
 		Assert.Empty(pickable.HoldingNodes);
 		Assert.True(body.useGravity);
 		Assert.Equal(1.1f, body.velocity.x, 3);
+
+		int picked = 0;
+		pickable.PickedStream.Subscribe(_ => picked++);
+		pickable.enabled = false;
+		pickable.enabled = true;
+		Input.SetAxis("XR_RightControllerTrigger", 1);
+		Host.Frame();
+		Assert.Equal(1, picked);
+		pickable.ForceDrop();
+		Assert.Equal(Vector3.zero, body.velocity);
 	}
 
 	[Fact]
@@ -272,6 +302,17 @@ public class InputTests
 		Tip(2, 1.1f, 0.8f);
 		Trigger(0);
 		Assert.Equal("+x 0x -z", string.Join(" ", axes));
+		stick.onZeroZ += () => axes.Add("0z");
+		EditorScene.Set(stick, "snapBackToDefault", true);
+		EditorScene.Set(stick, "snapBackSpeed", 10f);
+		Driver.Line("wait 50");
+		Assert.Equal("+x 0x -z 0z", string.Join(" ", axes));
+		int readings = 0;
+		stick.onReadingsChanged += _ => readings++;
+		stick.enabled = false;
+		Trigger(1);
+		Trigger(0);
+		Assert.Equal(0, readings);
 
 		var gestures = Add<GestureArea>("Gestures", Vector3.zero, ("interactable", Add<Interactable>("GestureSpot", new Vector3(-2, 1, 1))), ("handGesture", global::HandGestures.HandGestureType.Point));
 		var lamp = new GameObject("Lamp");

@@ -73,6 +73,8 @@ namespace BELVONO.Input
             // one.
             UnityEngine.Object.Destroy(controller);
             controller = null;
+            Cursor.lockState = CursorLockMode.None;
+            Cursor.visible = true;
         }
 
         public override void ProvideInput()
@@ -116,15 +118,14 @@ namespace BELVONO.Input
                     m_MoveInput.z = Input.GetAxis("Vertical");
                 }
 
-                // Head and body rotation use the smoothed value; the yaw and pitch totals use the
-                // raw one.
+                // Head and body rotation use the smoothed value; the pitch total uses the raw one.
                 mouseCurrent = Vector2.SmoothDamp(mouseCurrent, m_LookInput, ref mouseVelocity, mouseSmoothing);
 
-                yaw -= m_LookInput.y * cameraSensitivity;
+                yaw -= mouseCurrent.y * cameraSensitivity;
                 yaw = Mathf.Clamp(yaw, -70, 80);
 
                 // Pitching the head alone keeps the body, and so the walking direction, level.
-                receiver.Hmd.transform.Rotate(Vector3.right, -mouseCurrent.y * cameraSensitivity, Space.Self);
+                receiver.Hmd.transform.localRotation = Quaternion.Euler(yaw, 0, 0);
 
                 pitch += m_LookInput.x * cameraSensitivity;
 

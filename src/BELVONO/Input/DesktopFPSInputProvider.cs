@@ -55,6 +55,9 @@ namespace BELVONO.Input
         public override void Cleanup()
         {
             receiver.Hmd.Camera.stereoTargetEye = StereoTargetEyeMask.Both;
+            UnityEngine.Object.Destroy(characterController);
+            Cursor.lockState = CursorLockMode.None;
+            Cursor.visible = true;
         }
 
         public override void ProvideInput()
@@ -98,7 +101,7 @@ namespace BELVONO.Input
                 yaw -= m_LookInput.y * cameraSensitivity;
                 yaw = Mathf.Clamp(yaw, -70, 80);
 
-                receiver.Hmd.transform.Rotate(Vector3.right, -m_LookInput.y * cameraSensitivity, Space.Self);
+                receiver.Hmd.transform.localRotation = Quaternion.Euler(yaw, 0, 0);
 
                 pitch += m_LookInput.x * cameraSensitivity;
 

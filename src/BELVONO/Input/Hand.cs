@@ -168,11 +168,10 @@ namespace BELVONO.Input
             _additionalButton = additionalButton;
 
             // Mark press time.
-            if (additionalButtonDown)
+            if (!additionalButton)
             {
-                // Called after the copy, so additionalButtonDown compares the new previous state
-                // with the current one; this records the press time only when UpdateButtons runs
-                // between a released and a pressed state.
+                // Marked each frame while released, before the new state is written, so a press
+                // keeps the time of the frame it began in.
                 additionalButtonDownLastPress = Time.realtimeSinceStartup;
             }
         }

@@ -75,6 +75,9 @@ public class VRInputProvider : InputProvider
 			}
 		}
 
+		// The head node's position, which devicesRelativeToHmd measures the other nodes from.
+		Vector3 headPosition = nodePosition;
+
 		// Devices tracked last frame are marked Lost first; the node loop below sets them back to
 		// Tracking only if their pose is read this frame.
 		if (receiver.LeftHand.deviceState == InputDeviceState.Tracking)
@@ -106,7 +109,7 @@ public class VRInputProvider : InputProvider
 						{
 							if (receiver.devicesRelativeToHmd)
 							{
-								receiver.LeftHand.transform.position = nodePosition + (receiver.Hmd.transform.position - nodePosition);
+								receiver.LeftHand.transform.position = nodePosition + (receiver.Hmd.transform.position - headPosition);
 								receiver.LeftHand.transform.RotateAround(receiver.Hmd.transform.position, Vector3.up, receiver.transform.eulerAngles.y);
 							}
 							else
@@ -130,7 +133,7 @@ public class VRInputProvider : InputProvider
 						{
 							if (receiver.devicesRelativeToHmd)
 							{
-								receiver.RightHand.transform.position = nodePosition + (receiver.Hmd.transform.position - nodePosition);
+								receiver.RightHand.transform.position = nodePosition + (receiver.Hmd.transform.position - headPosition);
 								receiver.RightHand.transform.RotateAround(receiver.Hmd.transform.position, Vector3.up, receiver.transform.eulerAngles.y);
 							}
 							else
@@ -157,7 +160,7 @@ public class VRInputProvider : InputProvider
 							{
 								if (receiver.devicesRelativeToHmd)
 								{
-									receiver.Trackers[trackerIndex].transform.position = nodePosition + (receiver.Hmd.transform.position - nodePosition);
+									receiver.Trackers[trackerIndex].transform.position = nodePosition + (receiver.Hmd.transform.position - headPosition);
 									receiver.Trackers[trackerIndex].transform.RotateAround(receiver.Hmd.transform.position, Vector3.up, receiver.transform.eulerAngles.y);
 								}
 								else

@@ -43,13 +43,13 @@ public class VelocityEstimator : MonoBehaviour
 	{
 		linearVelocity = Vector3.zero;
 		// Buffers are ring buffers, so only the last N samples are averaged. With 5 frames and 8
-		// samples, the last 5 are used.
+		// samples, the last 5 are used. Without a sample the velocities stay zero.
 		int frameCount = Mathf.Min(sampleCount, velocitySamples.Length);
 		for (int i = 0; i < frameCount; ++i)
 		{
 			linearVelocity += velocitySamples[i];
 		}
-		linearVelocity /= frameCount;
+		linearVelocity /= Mathf.Max(frameCount, 1);
 
 		angularVelocity = Vector3.zero;
 		int angularFrameCount = Mathf.Min(sampleCount, angularVelocitySamples.Length);
@@ -57,7 +57,7 @@ public class VelocityEstimator : MonoBehaviour
 		{
 			angularVelocity += angularVelocitySamples[i];
 		}
-		angularVelocity /= angularFrameCount;
+		angularVelocity /= Mathf.Max(angularFrameCount, 1);
 
 		// Stops sampling until Begin is called again.
 		sampleCount = -1;
@@ -281,9 +281,9 @@ public class Interactable : MonoBehaviour
 
 			Hand hand = node.gameObject.GetComponent<Hand>();
 
-			// When a hand leaves, press-up is also raised so listeners do not see a press that
-			// never ends.
-			if (hand)
+			// When a hand leaves while pressing, press-up is also raised so listeners do not see a
+			// press that never ends.
+			if (hand && hand._primaryButton)
 			{
 				onHoverPressUp?.Invoke(hand);
 				hoverPressUpSubject.OnNext(hand);
@@ -368,7 +368,7 @@ public class Interactable : MonoBehaviour
 			case AreaShape.Cylinder:
 			{
 				return Mathf.Abs(transform.position.z + areaOffset.z - point.z) < areaHeight / 2.0f &&
-					   Vector2.Distance(transform.position, point) < areaRadius;
+					   Vector2.Distance(transform.position + areaOffset, point) < areaRadius;
 			}
 
 			case AreaShape.Sphere:

@@ -61,17 +61,8 @@ namespace BELVONO.Interaction
 
 		private void OnEnable()
 		{
-			interactable.onHoverPressDown += input =>
-			                                 {
-				                                 OnInputPress(input);
-				                                 holdingInput = input;
-			                                 };
-
-			interactable.onPressUp += input =>
-			                          {
-				                          OnInputRelease(input);
-				                          holdingInput = null;
-			                          };
+			interactable.onHoverPressDown += OnInputPress;
+			interactable.onPressUp += OnInputRelease;
 
 			interactable.onPress += OnInputStay;
 		}
@@ -89,6 +80,8 @@ namespace BELVONO.Interaction
 			if (!isBeingHold && snapBackToDefault && transform.localRotation != defaultRotation)
 			{
 				transform.localRotation = Quaternion.Slerp(transform.localRotation, defaultRotation, snapBackSpeed * Time.deltaTime);
+				AxisAngleX = Vector3.Angle(Vector3.ProjectOnPlane(transform.up, rootBase.forward), rootBase.up) * rootBase.up.AngleDir(transform.up, -rootBase.forward);
+				AxisAngleZ = Vector3.Angle(Vector3.ProjectOnPlane(transform.up, rootBase.right), rootBase.up) * rootBase.up.AngleDir(transform.up, rootBase.right);
 			}
 
 			// This must be stored before the new readings are taken, so the Get...Down checks are

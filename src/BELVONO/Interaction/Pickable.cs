@@ -53,9 +53,9 @@ namespace BELVONO.Interaction
 
 		private void OnEnable()
 		{
-			onPicked  += arg => pickedSubject.OnNext(arg);
-			onDropped += arg => droppedSubject.OnNext(arg);
-			onHold    += arg => holdSubject.OnNext(arg);
+			onPicked  += pickedSubject.OnNext;
+			onDropped += droppedSubject.OnNext;
+			onHold    += holdSubject.OnNext;
 
 			onHold += RemoveConnectionWhenNodeOutOfRange;
 
@@ -64,9 +64,9 @@ namespace BELVONO.Interaction
 
 		private void OnDisable()
 		{
-			onPicked  -= arg => pickedSubject.OnNext(arg);
-			onDropped -= arg => droppedSubject.OnNext(arg);
-			onHold    -= arg => holdSubject.OnNext(arg);
+			onPicked  -= pickedSubject.OnNext;
+			onDropped -= droppedSubject.OnNext;
+			onHold    -= holdSubject.OnNext;
 
 			onHold -= RemoveConnectionWhenNodeOutOfRange;
 

@@ -30,17 +30,8 @@ namespace BELVONO.Interaction
 
 		private void OnEnable()
 		{
-			interactable.onHoverPressDown += input =>
-			                                 {
-				                                 OnInputPress(input);
-				                                 holdingInput = input;
-			                                 };
-
-			interactable.onPressUp += input =>
-			                          {
-				                          OnInputRelease(input);
-				                          holdingInput = null;
-			                          };
+			interactable.onHoverPressDown += OnInputPress;
+			interactable.onPressUp += OnInputRelease;
 
 			interactable.onPress += OnInputStay;
 		}
@@ -73,11 +64,12 @@ namespace BELVONO.Interaction
 				return;
 			}
 
+			float angle = Angle;
 			OnInputHold(input);
 			LateOnInputHold(input);
 
 			// ValueChanged fires only when the knob actually moved.
-			if (angleDelta != 0)
+			if (Angle != angle)
 			{
 				ValueChanged();
 			}
