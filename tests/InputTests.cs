@@ -247,8 +247,7 @@ public class InputTests
 		pickable.PickedStream.Subscribe(_ => picked++);
 		pickable.enabled = false;
 		pickable.enabled = true;
-		Input.SetAxis("XR_RightControllerTrigger", 1);
-		Host.Frame();
+		Trigger(1);
 		Assert.Equal(1, picked);
 		pickable.ForceDrop();
 		Assert.Equal(Vector3.zero, body.velocity);

@@ -59,7 +59,7 @@ public class StartTests
 
 		// A cylinder area stands upright; its height is ignored by default.
 		var area = new ShapeArea();
-		typeof(ShapeArea).GetField("areaShape", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(area, Shape.Cylinder);
+		EditorScene.Set(area, "areaShape", Shape.Cylinder);
 		Assert.True(area.Contains(Vector3.zero, new Vector3(0, 3, 0.9f)));
 		Assert.False(area.Contains(Vector3.zero, new Vector3(0.8f, 0, 0.8f)));
 	}
